@@ -1,0 +1,11 @@
+using Setting;
+
+namespace TPPenUTSettings
+{
+    /// <summary>
+    /// XmlSerializer needs a public parameterless constructor and public settable properties here.
+    /// </summary>
+    public class LocalSettings{
+        public  Setting.InputMode InputMode { get; set; }
+    }
+}
