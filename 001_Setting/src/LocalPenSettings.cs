@@ -1,3 +1,5 @@
+using TPPenUT;
+
 namespace Setting
 {
     /// <summary>

@@ -107,7 +107,6 @@ namespace Setting
             }
             Font fontText = new Font(labelTouchPenNo.Font.Name, s);
             labelTouchPenNo.Font = fontText;
-            fontText.Dispose();
 
             this.BackColor = SystemColors.ControlText;
 

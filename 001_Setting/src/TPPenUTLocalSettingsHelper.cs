@@ -16,7 +16,7 @@ namespace Setting
 		/// Any exception, including a missing folder, returns false. InputMode is overwritten from
 		/// Program.LocalInputMode before writing, and FileMode.Create replaces an existing file.
 		/// </summary>
-		public static bool Serialize(LocalSettings TPPenUTLocalSetting)
+		public static bool Serialize(TPPenUTSettings.LocalSettings TPPenUTLocalSetting)
 		{
 			try
 			{
@@ -49,7 +49,7 @@ namespace Setting
 				TPPenUTLocalSetting.InputMode = Program.LocalInputMode;
 
 				//クラスのインスタンスを作成
-				XmlSerializer xmlSerializer = new XmlSerializer(typeof(LocalSettings));
+				XmlSerializer xmlSerializer = new XmlSerializer(typeof(TPPenUTSettings.LocalSettings));
 	
 				//書き込むファイル(デフォルトパス)を開く
 				FileStream fileStream = new FileStream(sPath, FileMode.Create);
@@ -71,7 +71,7 @@ namespace Setting
 		/// <summary>
 		/// On false the argument is left as passed in.
 		/// </summary>
-		public static bool Deserialize(ref LocalSettings TPPenUTLocalSetting)
+		public static bool Deserialize(ref TPPenUTSettings.LocalSettings TPPenUTLocalSetting)
 		{
 			try
 			{
@@ -99,7 +99,7 @@ namespace Setting
 				}
 
 				//クラスのインスタンスを作成
-				XmlSerializer xmlSerializer = new XmlSerializer(typeof(LocalSettings));
+				XmlSerializer xmlSerializer = new XmlSerializer(typeof(TPPenUTSettings.LocalSettings));
 
 				//読み込むファイル(デフォルトパス)を開く
 				FileStream fileStream = new FileStream(sPath, FileMode.Open);
@@ -123,7 +123,7 @@ namespace Setting
 						fileStream = new FileStream(sPath, FileMode.Open);
 						
 						//デシリアライズし、データを取得する
-						TPPenUTLocalSetting = (LocalSettings)xmlSerializer.Deserialize(fileStream);
+						TPPenUTLocalSetting = (TPPenUTSettings.LocalSettings)xmlSerializer.Deserialize(fileStream);
 					}
 					else
 					{

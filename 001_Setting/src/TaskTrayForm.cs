@@ -129,7 +129,7 @@ namespace Setting
                 text = text.Replace("BUILTIN\\", "");
                 hashtable.Add("authorizedGroup", text);
                 IpcServerChannel chnl = new IpcServerChannel(hashtable, null);
-                ChannelServices.RegisterChannel(chnl, ensureSecurity: true);
+                ChannelServices.RegisterChannel(chnl, ensureSecurity: Environment.OSVersion.Platform == PlatformID.Win32NT);
                 RemoteMsg = new RemoteMessage();
                 RemoteMsg.eventCall += msg_eventCall;
                 RemotingServices.Marshal(RemoteMsg, "message", typeof(RemoteMessage));
@@ -410,7 +410,7 @@ namespace Setting
             }
             Program.DongleData.DongleID = dongleID;
             ServiceModeList.ServiceModeData serviceModeData = Program.ServiceModeList[1];
-            num = PenIODllAPI.SetPairingMode(enable: false, 0);
+            num = PenIODllAPI.SetPairingMode(bEnable: false, 0);
             string comPortName = "";
             num = PenIODllAPI.GetComPortName(ref comPortName);
             if (1 == num)
@@ -492,6 +492,15 @@ namespace Setting
                     Program.TouchPenList[k + 1].Clear();
                 }
             }
+            SetEraserButtons();
+            LocalPenSettingsHelper.Serialize(Program.LocalSetting);
+        }
+
+        /// <summary>
+        /// Reads each pen's switch functions from the driver and hands it the switches that erase.
+        /// </summary>
+        public static void SetEraserButtons()
+        {
             byte[] array2 = new byte[10];
             for (int l = 0; l < 10; l++)
             {
@@ -516,7 +525,6 @@ namespace Setting
                 }
             }
             PenIODllAPI.SetEraserButton(10, array2);
-            LocalPenSettingsHelper.Serialize(Program.LocalSetting);
         }
 
         private void UpdatePenStatus()
@@ -675,7 +683,7 @@ namespace Setting
 
         private void notifyIconTaskTray_Click(object sender, EventArgs e)
         {
-            if (e != null && ((MouseEventArgs)(object)e).Button != MouseButtons.Left)
+            if (e is MouseEventArgs mouse && mouse.Button != MouseButtons.Left)
             {
                 return;
             }

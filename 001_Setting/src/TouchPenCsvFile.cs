@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.IO;
-using ServiceModeList;
+using static Setting.ServiceModeList;
 
 namespace Setting
 {

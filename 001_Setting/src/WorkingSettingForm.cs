@@ -1,4 +1,5 @@
 using System;
+using TPPenUT;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Microsoft.Win32;

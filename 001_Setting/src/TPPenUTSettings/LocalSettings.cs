@@ -6,6 +6,6 @@ namespace TPPenUTSettings
     /// XmlSerializer needs a public parameterless constructor and public settable properties here.
     /// </summary>
     public class LocalSettings{
-        public  Setting.InputMode InputMode { get; set; }
+        public  TPPenUT.InputMode InputMode { get; set; }
     }
 }

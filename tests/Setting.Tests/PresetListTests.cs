@@ -1,0 +1,49 @@
+using System.Linq;
+using Xunit;
+
+namespace Setting.Tests
+{
+    [Collection("Setting")]
+    public class PresetListTests
+    {
+        public PresetListTests(SettingFixture fixture)
+        {
+        }
+
+        [Fact]
+        public void WrittenPresetIsReadBackAndDeletedOne()
+        {
+            PresetList.PresetDataInfo preset = Program.PresetList.Add("Mine");
+            preset.TouchLevel = 120;
+            preset.PointNum = 3;
+            preset.TablePoint = new[] { 100, 2000, 4095, 0, 0, 0, 0, 0 };
+            preset.TableThick = new[] { 0, 1000, 4000, 0, 0, 0, 0, 0 };
+            Assert.True(Program.PresetList.WritePresetList());
+            Assert.True(Program.PresetList.WritePreset("Mine"));
+            PresetList saved = Program.PresetList;
+            try
+            {
+                Program.PresetList = new PresetList();
+                Assert.True(Program.PresetList.ReadAllIni());
+                PresetList.PresetDataInfo read = Program.PresetList["Mine"];
+                Assert.Equal(120, read.TouchLevel);
+                Assert.Equal(new[] { 100, 2000, 4095 }, read.TablePoint.Take(3));
+                Assert.Equal(new[] { 0, 1000, 4000 }, read.TableThick.Take(3));
+                Assert.False(read.ReadOnly);
+                Assert.True(Program.PresetList["Hard"].ReadOnly);
+
+                Program.PresetList.Remove("Mine");
+                Assert.True(Program.PresetList.WritePresetList());
+                Program.PresetList = new PresetList();
+                Assert.True(Program.PresetList.ReadAllIni());
+                Assert.Null(Program.PresetList["Mine"]);
+                Assert.NotNull(Program.PresetList["Soft"]);
+            }
+            finally
+            {
+                Program.PresetList = saved;
+                saved.Remove("Mine");
+            }
+        }
+    }
+}

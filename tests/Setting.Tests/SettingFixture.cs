@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Setting.Tests
+{
+    /// <summary>
+    /// Starts Setting once for all tests as Program.Main does, with its settings in a temporary
+    /// folder (per-user mode) and the driver stand-in beside the tests.
+    /// </summary>
+    public sealed class SettingFixture : IDisposable
+    {
+        public readonly string Home = Path.Combine(Path.GetTempPath(), "setting-tests-" + Guid.NewGuid().ToString("N"));
+        public readonly TaskTrayForm Tray;
+
+        public SettingFixture()
+        {
+            Directory.CreateDirectory(Home);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Home, "registry"));
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\SHARP\Touch pen Management Tool"))
+            {
+                key.SetValue("AllUser", 0);
+            }
+            Program.Initialize();
+            Tray = new TaskTrayForm();
+        }
+
+        public string UserFolder
+        {
+            get { return Path.Combine(Home, @"SHARP/Touch pen Management Tool"); }
+        }
+
+        /// <summary>
+        /// Runs the message loop until the condition holds or the time is up.
+        /// </summary>
+        public static bool Pump(Func<bool> done, int seconds = 10)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return done();
+        }
+
+        public static T OpenForm<T>() where T : Form
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form is T found && !found.IsDisposed)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        public void Dispose()
+        {
+            foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+            {
+                ((Form)form).Dispose();
+            }
+            Directory.Delete(Home, true);
+        }
+    }
+
+    [CollectionDefinition("Setting")]
+    public class SettingCollection : ICollectionFixture<SettingFixture>
+    {
+    }
+}
