@@ -35,7 +35,7 @@ namespace Setting
                     if(Program.AppSaveDirFlag == true)
                     {
                         settingFilePath = string.Format(@"{0}\{1}",
-                                            Program.AppSaveDir, "LocalSetting.config");
+                                            Program.AppSaveDir, "LocalPenSetting.config");
                     }
                     else
                     {
@@ -78,7 +78,7 @@ namespace Setting
                     if(Program.AppSaveDirFlag == true)
                     {
                         settingFilePath = string.Format(@"{0}\{1}",
-                                            Program.AppSaveDir, Definition.LocalSettingFile);
+                                            Program.AppSaveDir, "LocalPenSetting.config");
                     }
                     else 
                     {

@@ -162,7 +162,7 @@ namespace Setting
                     // first, then AppSaveDir, then the user's roaming data. Keep them in step.
                     if(Program.bAllUser)
                     {
-                        fileName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Contoso\Touch pen Management Tool\Preset.ini");
+                        fileName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Definition.PresetIniFileName);
                     }
                     else if(Program.AppSaveDirFlag)
                     {
@@ -170,7 +170,7 @@ namespace Setting
                     }
                     else
                     {
-                        fileName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Contoso\Touch pen Management Tool\Preset.ini");
+                        fileName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Definition.PresetIniFileName);
                     }
                     IniFile ini = new IniFile(fileName);
                     // The preset's section is deleted from the file at once, but the PRESET name
@@ -197,7 +197,7 @@ namespace Setting
                 string presetName = string.Empty;
                 if (Program.bAllUser)
                 {
-                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Contoso\Touch pen Management Tool\Preset.ini");
+                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Definition.PresetIniFileName);
                 }
                 else if (Program.AppSaveDirFlag)
                 {
@@ -205,7 +205,7 @@ namespace Setting
                 }
                 else
                 {
-                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Contoso\Touch pen Management Tool\Preset.ini");
+                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Definition.PresetIniFileName);
                 }
 
 
@@ -225,7 +225,7 @@ namespace Setting
                     }
                     else
                     {
-                        System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Contoso\\Touch pen Management Tool");
+                        System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\SHARP\\Touch pen Management Tool");
                     }
 
                     //初期状態のファイルをコピー
@@ -355,7 +355,7 @@ namespace Setting
                 string presetName = string.Empty;
                 if (Program.bAllUser)
                 {
-                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Contoso\Touch pen Management Tool\Preset.ini");
+                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Definition.PresetIniFileName);
                 }
                 else if(Program.AppSaveDirFlag)
                 {
@@ -363,7 +363,7 @@ namespace Setting
                 }
                 else
                 {
-                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Contoso\Touch pen Management Tool\Preset.ini");
+                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Definition.PresetIniFileName);
                 }
 
                 //プリセットセクションを削除
@@ -404,7 +404,7 @@ namespace Setting
                 string presetName = string.Empty;
                 if (Program.bAllUser)
                 {
-                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Contoso\Touch pen Management Tool\Preset.ini");
+                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Definition.PresetIniFileName);
                 }
                 else if(Program.AppSaveDirFlag)
                 {
@@ -412,7 +412,7 @@ namespace Setting
                 }
                 else
                 {
-                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"Contoso\Touch pen Management Tool\Preset.ini");
+                    presetName = string.Format(@"{0}\{1}", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Definition.PresetIniFileName);
                 }
 
                 //プリセットセクションを削除

@@ -22,27 +22,27 @@ namespace Setting
 			{
 				string sPath = String.Empty;
 
-				// bAllUser wins over AppSaveDirFlag, and only the AppSaveDir path uses
-				// LocalPenSetting.config; Deserialize must choose the same way.
+				// bAllUser wins over AppSaveDirFlag, and the AppSaveDir path keeps the file directly
+				// in that folder; Deserialize must choose the same way.
 				if (Program.bAllUser)
 				{
 					sPath = String.Format
 						("{0}\\{1}", Environment.GetFolderPath(
 							Environment.SpecialFolder.CommonApplicationData),
-							"ExampleMaker\\Touch pen Management Tool\\LocalSetting.config");
+							Definition.TPPenUTLocalSettingFile);
 				}
 				else if (Program.AppSaveDirFlag)
 				{
 					sPath = String.Format
 						("{0}\\{1}", Program.AppSaveDir,
-							"ExampleMaker\\Touch pen Management Tool\\LocalPenSetting.config");
+							"LocalSetting.config");
 				}
 				else
 				{
 					sPath = String.Format
 						("{0}\\{1}", Environment.GetFolderPath(
 							Environment.SpecialFolder.ApplicationData),
-							"ExampleMaker\\Touch pen Management Tool\\LocalSetting.config");
+							Definition.TPPenUTLocalSettingFile);
 				}
 
 				//シリアライズするデータを、現在の設定から取得する
@@ -82,20 +82,20 @@ namespace Setting
 					sPath = String.Format
 						("{0}\\{1}", Environment.GetFolderPath(
 							Environment.SpecialFolder.CommonApplicationData),
-							"ExampleMaker\\Touch pen Management Tool\\LocalSetting.config");
+							Definition.TPPenUTLocalSettingFile);
 				}
 				else if (Program.AppSaveDirFlag)
 				{
 					sPath = String.Format
 						("{0}\\{1}", Program.AppSaveDir,
-							"ExampleMaker\\Touch pen Management Tool\\LocalPenSetting.config");
+							"LocalSetting.config");
 				}
 				else
 				{
 					sPath = String.Format
 						("{0}\\{1}", Environment.GetFolderPath(
 							Environment.SpecialFolder.ApplicationData),
-							"ExampleMaker\\Touch pen Management Tool\\LocalSetting.config");
+							Definition.TPPenUTLocalSettingFile);
 				}
 
 				//クラスのインスタンスを作成

@@ -1395,7 +1395,7 @@ namespace TPPenUT
         {
             // The folder sits under CommonApplicationData so that all users share one settings
             // location. CreateDirectory does nothing if the folder already exists.
-            string allUsersDirectoryFullPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\" + @"Vendor" + @"\" + @"Touch pen Management Tool";
+            string allUsersDirectoryFullPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + App.MyUniqueFolder;
             System.IO.Directory.CreateDirectory(allUsersDirectoryFullPath);
             // Access rights are applied by the driver after the folder exists, on every call. A
             // false result here is ignored and the path is still returned.
