@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
 using System.Windows.Forms;
 using TPPenUT;
 
@@ -67,13 +70,111 @@ namespace Setting
             set { LocalSetting.InputMode = value; }
         }
 
+        /// <summary>
+        /// The six menu positions in the order of Definition: XL, XR, XC, YT, YB, YC.
+        /// </summary>
+        public static int[] AppDisplayMenuPosition
+        {
+            get { return new int[] { AppDisplayMenuXLeft, AppDisplayMenuXRight, AppDisplayMenuXCenter, AppDisplayMenuYTop, AppDisplayMenuYBottom, AppDisplayMenuYCenter }; }
+            set
+            {
+                AppDisplayMenuXLeft = value[0];
+                AppDisplayMenuXRight = value[1];
+                AppDisplayMenuXCenter = value[2];
+                AppDisplayMenuYTop = value[3];
+                AppDisplayMenuYBottom = value[4];
+                AppDisplayMenuYCenter = value[5];
+            }
+        }
+
         [STAThread]
-        static void Main(string[] args)
+        static int Main(string[] args)
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            int? exitCode = SendArguments(args);
+            if (exitCode.HasValue)
+            {
+                return exitCode.Value;
+            }
             Initialize();
             Application.Run(new TaskTrayForm());
+            return Definition.ExitCodeOK;
+        }
+
+        /// <summary>
+        /// Reads the command line. A mode for the running copy is sent to it, and its answer
+        /// gives the exit code; with no copy running, -exit and -closemenu end at once and the
+        /// other arguments set up this copy (null: start it).
+        /// </summary>
+        public static int? SendArguments(string[] args)
+        {
+            uint? mode = null;
+            int[] position = AppDisplayMenuPosition;
+            string[] positionArgs = { Definition.XL, Definition.XR, Definition.XC, Definition.YT, Definition.YB, Definition.YC };
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == Definition.ArgService)
+                {
+                    mode = (uint)Definition.OptionMode.OPTION_MODE_SERVICE;
+                }
+                else if (args[i] == Definition.ArgAppExit)
+                {
+                    mode = (uint)Definition.OptionMode.OPTION_MODE_EXIT;
+                }
+                else if (args[i] == Definition.ArgChangemenu)
+                {
+                    mode = (uint)Definition.OptionMode.OPTION_MODE_CHANGEMENU;
+                }
+                else if (args[i] == Definition.ArgSavedir && i + 1 < args.Length)
+                {
+                    AppSaveDir = args[++i];
+                    AppSaveDirFlag = true;
+                }
+                else if (args[i] == Definition.ArgDisplayMenu)
+                {
+                    mode = (uint)Definition.OptionMode.OPTION_MODE_DISPLAYMENU;
+                    AppDisplayMenuFlag = true;
+                }
+                else if (args[i] == Definition.ArgCloseMenu)
+                {
+                    mode = (uint)Definition.OptionMode.OPTION_MODE_CLOSEMENU;
+                }
+                for (int p = 0; p < positionArgs.Length; p++)
+                {
+                    int value;
+                    if (args[i].StartsWith(positionArgs[p]) && int.TryParse(args[i].Substring(positionArgs[p].Length), out value))
+                    {
+                        position[p] = value;
+                    }
+                }
+            }
+            AppDisplayMenuPosition = position;
+            if (!mode.HasValue)
+            {
+                return null;
+            }
+            try
+            {
+                if (ChannelServices.GetChannel("ipc client") == null)
+                {
+                    Hashtable properties = new Hashtable();
+                    properties.Add("name", "ipc client");
+                    ChannelServices.RegisterChannel(new IpcClientChannel(properties, null), false);
+                }
+                RemoteMessage remote = (RemoteMessage)Activator.GetObject(typeof(RemoteMessage),
+                    "ipc://" + Definition.IpcServerPortName + Environment.UserDomainName + Environment.UserName + "/" + Definition.SendOption);
+                return remote.Send(true, mode.Value, position) == Definition.ExitCodeOK ? Definition.ExitCodeOK : Definition.ExitCodeNG;
+            }
+            catch (Exception)
+            {
+                // No copy answers (or it ended while answering -exit).
+                if (mode == (uint)Definition.OptionMode.OPTION_MODE_EXIT || mode == (uint)Definition.OptionMode.OPTION_MODE_CLOSEMENU)
+                {
+                    return Definition.ExitCodeOK;
+                }
+                return null;
+            }
         }
 
         /// <summary>

@@ -15,8 +15,16 @@ namespace Setting
     {
         public event RemoteMessageHandler eventCall;
 
-        public int Send(bool option, uint mode)
+        /// <summary>
+        /// Runs in the running copy. For OPTION_MODE_DISPLAYMENU the menu position of the sender
+        /// (Program.AppDisplayMenuPosition) is taken over first.
+        /// </summary>
+        public int Send(bool option, uint mode, int[] menuPosition)
         {
+            if (mode == (uint)Definition.OptionMode.OPTION_MODE_DISPLAYMENU)
+            {
+                Program.AppDisplayMenuPosition = menuPosition;
+            }
             RemoteMessageHandler handler = eventCall;
             return handler != null ? handler(option, mode) : Definition.ExitCodeNG;
         }
