@@ -52,12 +52,55 @@ namespace Setting.Tests
         {
             foreach (Form form in Application.OpenForms)
             {
-                if (form is T found && !found.IsDisposed)
+                if (form is T found && !found.IsDisposed && found.Visible)
                 {
                     return found;
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Closes the open menu as it closes when it loses the focus.
+        /// </summary>
+        public static void CloseMenu()
+        {
+            MainMenuForm menu = OpenForm<MainMenuForm>();
+            menu.GetType().GetMethod("FormMainMenu_Deactivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(menu, new object[] { menu, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// A private field of a form, such as one of its controls.
+        /// </summary>
+        public static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Runs the action on the first form of type T that opens (a modal one included).
+        /// </summary>
+        public static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            When(() => OpenForm<T>() != null, () => action(OpenForm<T>()));
+        }
+
+        /// <summary>
+        /// Runs the action once the condition holds, polling from the message loop.
+        /// </summary>
+        public static void When(Func<bool> condition, Action action)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                if (condition())
+                {
+                    timer.Stop();
+                    action();
+                }
+            };
+            timer.Start();
         }
 
         public void Dispose()

@@ -31,7 +31,7 @@ namespace Setting.Tests
 
             Assert.Equal(new[] { "PenInfo1", "PenInfo2" }, menu.Controls.OfType<PenMenuForm>().Select(p => p.Name).Where(n => n.StartsWith("PenInfo")).OrderBy(n => n));
             Assert.All(new[] { menu.labelTouchPenSetting, menu.labelWorkingSetting, menu.labelVersionInfo, menu.labelClose }, label => Assert.True(label.Enabled));
-            menu.Close();
+            SettingFixture.CloseMenu();
         }
     }
 }
