@@ -1,0 +1,181 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Setting.Tests
+{
+    [Collection("Setting")]
+    public class TouchPenSettingFormTests
+    {
+        private readonly SettingFixture fixture;
+
+        public TouchPenSettingFormTests(SettingFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        private static TouchPenSettingForm Open()
+        {
+            TouchPenSettingForm form = new TouchPenSettingForm();
+            form.Show();
+            Assert.True(SettingFixture.Pump(() => form.SelectedPen == 1));
+            return form;
+        }
+
+        private static void SetTable(TouchPenSettingForm form, int level, params int[] points)
+        {
+            SettingFixture.Get<NumericUpDown>(form, "numericUpDownTouchLevel").Value = level;
+            DataGridView grid = SettingFixture.Get<DataGridView>(form, "dataGridViewTable");
+            grid.Rows.Clear();
+            for (int i = 0; i < points.Length; i += 2)
+            {
+                grid.Rows.Add(points[i], points[i + 1]);
+            }
+        }
+
+        private static int[] Table(TouchPenSettingForm form)
+        {
+            return SettingFixture.Get<DataGridView>(form, "dataGridViewTable").Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+                .SelectMany(r => new[] { Convert.ToInt32(r.Cells[0].Value), Convert.ToInt32(r.Cells[1].Value) }).ToArray();
+        }
+
+        [Fact]
+        public void AppliedSwitchTouchLevelAndTableAreReadBackFromDriver()
+        {
+            TouchPenSettingForm form = Open();
+            SettingFixture.Get<ComboBox>(form, "comboBoxS4").SelectedItem = FunctionSwitch.Eraser;
+            SetTable(form, 321, 10, 0, 2000, 1000, 4095, 4000);
+            SettingFixture.Get<Button>(form, "buttonApply").PerformClick();
+            form.Close();
+            Program.TouchPenList[1].DetailInfo.Clear();
+
+            form = Open();
+            Assert.Equal(FunctionSwitch.Eraser, SettingFixture.Get<ComboBox>(form, "comboBoxS4").SelectedItem);
+            Assert.Equal(321, SettingFixture.Get<NumericUpDown>(form, "numericUpDownTouchLevel").Value);
+            Assert.Equal(new[] { 10, 0, 2000, 1000, 4095, 4000 }, Table(form));
+            Assert.Equal("Space", SettingFixture.Get<Label>(form, "labelKeyS4").Text);
+            form.Close();
+        }
+
+        [Fact]
+        public void PressureTableRules()
+        {
+            int[] thick = { 0, 100, 100, 4095, 0, 0, 0, 0 };
+            Assert.True(TouchPenSettingForm.IsValidTable(new[] { 0, 100, 200, 4095, 0, 0, 0, 0 }, thick, 4));
+            Assert.False(TouchPenSettingForm.IsValidTable(new[] { 0, 100, 100, 4095, 0, 0, 0, 0 }, thick, 4));
+            Assert.False(TouchPenSettingForm.IsValidTable(new[] { 0, 100, 200, 4095, 0, 0, 0, 0 }, new[] { 0, 100, 50, 4095, 0, 0, 0, 0 }, 4));
+            Assert.False(TouchPenSettingForm.IsValidTable(new[] { 0, 4096, 0, 0, 0, 0, 0, 0 }, thick, 2));
+            Assert.False(TouchPenSettingForm.IsValidTable(new[] { 0, 0, 0, 0, 0, 0, 0, 0 }, thick, 1));
+        }
+
+        [Fact]
+        public void PresetSavedFromFormIsInPresetIniAndLoadsBack()
+        {
+            TouchPenSettingForm form = Open();
+            SetTable(form, 77, 0, 0, 4095, 4095);
+            SettingFixture.WhenShown<PresetForm>(preset =>
+            {
+                SettingFixture.Get<TextBox>(preset, "textBoxNewPreset").Text = "FromForm";
+                SettingFixture.Get<Button>(preset, "buttonSaveDelete").PerformClick();
+            });
+            SettingFixture.Get<Button>(form, "buttonSavePreset").PerformClick();
+            try
+            {
+                IniFile ini = new IniFile(Path.Combine(fixture.UserFolder, "Preset.ini"));
+                Assert.Equal("77", ini["FromForm", "TOUCH_LEVEL"]);
+                Assert.Equal("4095", ini["FromForm", "TBL_P2"]);
+
+                SetTable(form, 5, 0, 0, 10, 10, 20, 20);
+                SettingFixture.Get<ComboBox>(form, "comboBoxPreset").SelectedItem = "FromForm";
+                SettingFixture.Get<Button>(form, "buttonLoadPreset").PerformClick();
+                Assert.Equal(77, SettingFixture.Get<NumericUpDown>(form, "numericUpDownTouchLevel").Value);
+                Assert.Equal(new[] { 0, 0, 4095, 4095 }, Table(form));
+            }
+            finally
+            {
+                Program.PresetList.Remove("FromForm");
+                Program.PresetList.WritePresetList();
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ReceiverAndFirmwareFormsOpenAndPenUpdateRunsToTheEnd()
+        {
+            TouchPenSettingForm form = Open();
+            int channelIndex = -1;
+            string receiverTitle = null;
+            SettingFixture.WhenShown<DongleForm>(dongle =>
+            {
+                channelIndex = dongle.comboBoxChannelSetting.SelectedIndex;
+                SettingFixture.WhenShown<FirmwareUpdateForm>(update =>
+                {
+                    receiverTitle = SettingFixture.Get<Label>(update, "labelTouchReciever").Text;
+                    update.Close();
+                    dongle.Close();
+                });
+                SettingFixture.Get<Button>(dongle, "buttonFirmwareUpdate").PerformClick();
+            });
+            SettingFixture.Get<Button>(form, "buttonDongle").PerformClick();
+            Assert.Equal(0, channelIndex);
+            Assert.Contains(Properties.Resources.PENADAPTER, receiverTitle);
+
+            string folder = Path.Combine(fixture.Home, "firmware");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "pen.zbp"), "image");
+            byte[] before = new byte[4];
+            PenIODllAPI.GetPenVersion(1, before);
+            string state = null;
+            Program.TouchPenList[1].Version = new byte[4];
+            SettingFixture.WhenShown<FirmwareUpdateForm>(update =>
+            {
+                SettingFixture.Get<TextBox>(update, "textBox2").Text = folder;
+                ComboBox file = SettingFixture.Get<ComboBox>(update, "comboBox1");
+                file.Items.Add("pen.zbp");
+                file.SelectedIndex = 0;
+                SettingFixture.Get<Button>(update, "buttonOK").PerformClick();
+                Label info = SettingFixture.Get<Label>(update, "labelStateInfo");
+                SettingFixture.When(() => Program.TouchPenList[1].Version[3] == before[3] + 1, () =>
+                {
+                    state = info.Text;
+                    update.Close();
+                });
+            });
+            SettingFixture.Get<Button>(form, "buttonFirmwareUpdate").PerformClick();
+            form.Close();
+            Assert.Equal(Properties.Resources.MSG_UPDATE_COMP_CONFIRM, state);
+        }
+
+        [Fact]
+        public void ExportedServiceValuesAreImportedBack()
+        {
+            string file = Path.Combine(fixture.Home, "pen1.csv");
+            Program.ServiceModeList[1].KeyEmuWait = 300;
+            Assert.True(TouchPenCsvFile.Save(file, 1));
+            Program.ServiceModeList[1].KeyEmuWait = 100;
+            Assert.True(TouchPenCsvFile.Load(file, 1));
+            Assert.Equal(300, Program.ServiceModeList[1].KeyEmuWait);
+            Program.ServiceModeList[1].Clear();
+        }
+
+        [Fact]
+        public void VersionInfoShowsTheVersionsTheDriverReports()
+        {
+            VersionInfoForm form = new VersionInfoForm();
+            form.Show();
+            string pens = SettingFixture.Get<Label>(form, "labelPenVersion").Text;
+            foreach (TouchPenList.TouchPenInfo pen in Program.TouchPenList.EnableItems())
+            {
+                byte[] version = new byte[4];
+                PenIODllAPI.GetPenVersion(pen.PenID, version);
+                Assert.Contains(VersionInfoForm.FormatVersion(version), pens);
+            }
+            byte[] receiver = new byte[4];
+            PenIODllAPI.GetDongleVersion(receiver);
+            Assert.Contains(VersionInfoForm.FormatVersion(receiver), SettingFixture.Get<Label>(form, "labelDongleVersion").Text);
+            form.Close();
+        }
+    }
+}
