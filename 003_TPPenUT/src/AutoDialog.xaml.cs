@@ -2,7 +2,6 @@ using System;
 using System.Windows.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using WintabDN;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
 

@@ -148,7 +148,7 @@ namespace TPPenUT
                     // The initial state comes from a one-off status call. A zero RSSI marks the
                     // pen as not connected until dispatcherTimer_Tick updates it.
                     uint ret = TPPenCtrlAPI.PenIODllGetPenStatus(i, 0, ref ver, ref rssi);
-                    if (ret == ErrorCode.CALL_SUCCESS)
+                    if (ret == TPPenCtrlAPI.DLL_SUCCEEDED)
                     {
                         if (rssi != 0)
                         {
@@ -506,7 +506,7 @@ namespace TPPenUT
                 {
                     byte[] ver = new byte[4];
                     Array.Clear(ver, 0, 4);
-                    if (UInt32.Parse(ErrorCode.CALL_SUCCESS.ToString()) == TPPenCtrlAPI.PenIODllGETFIRMINFO(-1, (uint)myParams.PenParamList[SelectIndex].ID, 1, ver, 0x4))
+                    if (UInt32.Parse(TPPenCtrlAPI.DLL_SUCCEEDED.ToString()) == TPPenCtrlAPI.PenIODllGETFIRMINFO(-1, (uint)myParams.PenParamList[SelectIndex].ID, 1, ver, 0x4))
                     {
                         // The reply is kept only when its first byte is an ASCII digit and neither
                         // its first nor its last byte is 0x15.
@@ -538,7 +538,7 @@ namespace TPPenUT
                     // display falls back to "only while setting" and red.
                     if (myParams.PenParamList[SelectIndex].iniParam.LEDCtrlType < 0)
                     {
-                        if (TPPenCtrlAPI.PenIODllGetLEDControl(-1, (uint)myParams.PenParamList[SelectIndex].ID, ref LEDControl, ref LEDColor) == ErrorCode.CALL_SUCCESS)
+                        if (TPPenCtrlAPI.PenIODllGetLEDControl(-1, (uint)myParams.PenParamList[SelectIndex].ID, ref LEDControl, ref LEDColor) == TPPenCtrlAPI.DLL_SUCCEEDED)
                         {
                             myParams.PenParamList[SelectIndex].iniParam.LEDCtrlType = LEDControl;
                             myParams.PenParamList[SelectIndex].iniParam.LEDColorType = LEDColor;
@@ -552,7 +552,7 @@ namespace TPPenUT
                     else if (!myParams.PenParamList[SelectIndex].IsLowBattNotify)
                     {
 
-                        if (TPPenCtrlAPI.PenIODllGetLEDControl(-1, (uint)myParams.PenParamList[SelectIndex].ID, ref LEDControl, ref LEDColor) == ErrorCode.CALL_SUCCESS)
+                        if (TPPenCtrlAPI.PenIODllGetLEDControl(-1, (uint)myParams.PenParamList[SelectIndex].ID, ref LEDControl, ref LEDColor) == TPPenCtrlAPI.DLL_SUCCEEDED)
                         {
                             if (myParams.PenParamList[SelectIndex].iniParam.LEDCtrlType != LEDControl)
                             {
@@ -669,13 +669,13 @@ namespace TPPenUT
             {
                 byte[] res = new byte[4];
 
-                if (ErrorCode.CALL_SUCCESS == GetPressureValid(res))
+                if (TPPenCtrlAPI.DLL_SUCCEEDED == GetPressureValid(res))
                 {
                     myParams.PenParamList[SelectIndex].readPressure = Convert.ToBoolean(res[0]);
                     myParams.PenParamList[SelectIndex].writePressure = myParams.PenParamList[SelectIndex].readPressure;
                 }
 
-                if (TPPenCtrlAPI.PenIODllGETPEN(-1, (uint)myParams.PenParamList[SelectIndex].ID, 2, myParams.PenParamList[SelectIndex].readPSI, 33) == ErrorCode.CALL_SUCCESS)
+                if (TPPenCtrlAPI.PenIODllGETPEN(-1, (uint)myParams.PenParamList[SelectIndex].ID, 2, myParams.PenParamList[SelectIndex].readPSI, 33) == TPPenCtrlAPI.DLL_SUCCEEDED)
                 {
                     if (myParams.PenParamList[SelectIndex].readPSI[0] != 0x08)
                     {
@@ -780,7 +780,7 @@ namespace TPPenUT
             byte[] sw = new byte[4];
             if (myParams.PenParamList[SelectIndex].QueryPenSW.sw1 < 0)
             {
-                if (TPPenCtrlAPI.PenIODllGetPenSW(-1, (uint)myParams.PenParamList[SelectIndex].ID, ref sw, 1) == ErrorCode.CALL_SUCCESS)
+                if (TPPenCtrlAPI.PenIODllGetPenSW(-1, (uint)myParams.PenParamList[SelectIndex].ID, ref sw, 1) == TPPenCtrlAPI.DLL_SUCCEEDED)
                 {
                     myParams.PenParamList[SelectIndex].EditPenSW.sw1 = myParams.PenParamList[SelectIndex].QueryPenSW.sw1 = sw[0];
                     myParams.PenParamList[SelectIndex].EditPenSW.sw2 = myParams.PenParamList[SelectIndex].QueryPenSW.sw2 = sw[1];
@@ -1124,7 +1124,7 @@ namespace TPPenUT
         private void dispatcherTimer_Tick(object sender, EventArgs e)
         {
             byte wake = 0;
-            byte RSSI = 0;
+            sbyte RSSI = 0;
             byte voltage = 0;
             MainPenButton p;
             for (int i = 0; i < 8; i++)
@@ -1134,7 +1134,7 @@ namespace TPPenUT
 
                     wake = myParams.PenParamList[i].bWake;
                     voltage = myParams.PenParamList[i].bVoltage;
-                    RSSI = myParams.PenParamList[i].bRSSI;
+                    RSSI = (sbyte)myParams.PenParamList[i].bRSSI;
 
                     int PenIndex = Index2Pen(i);
                     p = PenButtons[PenIndex];
@@ -1479,7 +1479,7 @@ namespace TPPenUT
             sw[1] = (byte)myParams.PenParamList[SelectIndex].EditPenSW.sw2;
             sw[2] = (byte)myParams.PenParamList[SelectIndex].EditPenSW.sw3;
             sw[3] = (byte)myParams.PenParamList[SelectIndex].EditPenSW.sw4;
-            if (TPPenCtrlAPI.PenIODllSetPenSW(SelectIndex, 0, ref sw, 0) != ErrorCode.CALL_SUCCESS)
+            if (TPPenCtrlAPI.PenIODllSetPenSW(SelectIndex, 0, ref sw, 0) != TPPenCtrlAPI.DLL_SUCCEEDED)
             {
                 return false;
             }
@@ -1524,7 +1524,7 @@ namespace TPPenUT
             {
                 return true;
             }
-            if (TPPenCtrlAPI.PenIODllSetFlashLEDControl(-1, (uint)myParams.PenParamList[SelectIndex].ID, ctrlType) != ErrorCode.CALL_SUCCESS)
+            if (TPPenCtrlAPI.PenIODllSetFlashLEDControl(-1, (uint)myParams.PenParamList[SelectIndex].ID, ctrlType) != TPPenCtrlAPI.DLL_SUCCEEDED)
             {
                 return false;
             }
@@ -1829,7 +1829,7 @@ namespace TPPenUT
             ms2.button1.Opacity = 0;
             ms2.button2.Content = "O K";
             ms2.MessageText2.Text = "";
-            if (ErrorCode.CALL_SUCCESS == ret)
+            if (TPPenCtrlAPI.DLL_SUCCEEDED == ret)
             {
                 ms2.MessageText1.Text = Properties.Resources.PairRemove;
                 App.iniFileCheck();
@@ -1897,7 +1897,7 @@ namespace TPPenUT
             p.Owner = this;
             p.ShowDialog();
 
-            if (TPPenCtrlAPI.PenIODllSetDongleDriverStatus(0, 1) == ErrorCode.CALL_SUCCESS)
+            if (TPPenCtrlAPI.PenIODllSetDongleDriverStatus(0, 1) == TPPenCtrlAPI.DLL_SUCCEEDED)
             {
                 App.bDeclare = true;
             }
@@ -1908,7 +1908,7 @@ namespace TPPenUT
             ms.button1.Opacity = 0;
             ms.button2.Content = "O K";
             ms.MessageText2.Text = "";
-            if (ErrorCode.CALL_SUCCESS == p.result)
+            if (TPPenCtrlAPI.DLL_SUCCEEDED == p.result)
             {
                 ms.MessageText1.Text = Properties.Resources.PairOK;
                 App.iniFileCheck();
@@ -1926,7 +1926,7 @@ namespace TPPenUT
             }
             // After a successful pairing the window closes, because the pen list built in
             // Window_Loaded no longer matches the slots.
-            if (ErrorCode.CALL_SUCCESS == p.result)
+            if (TPPenCtrlAPI.DLL_SUCCEEDED == p.result)
             {
                 allTimerStop();
                 this.Close();
@@ -2058,7 +2058,7 @@ namespace TPPenUT
 
             ret = TPPenCtrlAPI.PenIODllGetPenData(SelectIndex, 0, ref p);
 
-            if (ErrorCode.CALL_SUCCESS == ret)
+            if (TPPenCtrlAPI.DLL_SUCCEEDED == ret)
             {
                 ushort thick = p.usTHICK;
                 thick = (ushort)(thick / 4);
@@ -2519,11 +2519,11 @@ namespace TPPenUT
 
             // The enable flag goes first, as a separate 4-byte block. If it fails, the curve is
             // not sent and the cached read copy stays unchanged.
-            if (UInt32.Parse(ErrorCode.CALL_SUCCESS.ToString()) != SetPressureValid(myParams.PenParamList[SelectIndex].writePressure))
+            if (UInt32.Parse(TPPenCtrlAPI.DLL_SUCCEEDED.ToString()) != SetPressureValid(myParams.PenParamList[SelectIndex].writePressure))
             {
                 return false;
             }
-            if (TPPenCtrlAPI.PenIODllSETPEN(-1, (uint)myParams.PenParamList[SelectIndex].ID, 2, myParams.PenParamList[SelectIndex].writePSI, 33) != ErrorCode.CALL_SUCCESS)
+            if (TPPenCtrlAPI.PenIODllSETPEN(-1, (uint)myParams.PenParamList[SelectIndex].ID, 2, myParams.PenParamList[SelectIndex].writePSI, 33) != TPPenCtrlAPI.DLL_SUCCEEDED)
             {
                 return false;
             }

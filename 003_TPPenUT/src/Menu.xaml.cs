@@ -116,7 +116,7 @@ namespace TPPenUT
         /// </summary>
         private void displayState()
         {
-            Byte sbRSSI = 0;
+            SByte sbRSSI = 0;
             Byte bVlevel = 0;
 
             SolidColorBrush BaseBrush = new SolidColorBrush(Color.FromArgb(255, 50, 50, 50));
@@ -180,7 +180,7 @@ namespace TPPenUT
                 MenuPenButton btn = PenButtons[i];
 
                 // 受信RSSIと電池残量を取得
-                sbRSSI = myParams.PenParamList[(int)btn.DataContext].bRSSI;
+                sbRSSI = (sbyte)myParams.PenParamList[(int)btn.DataContext].bRSSI;
                 bVlevel = myParams.PenParamList[(int)btn.DataContext].bVoltage;
 
 
@@ -358,7 +358,7 @@ namespace TPPenUT
         private void MainMenu_Loaded(object sender, RoutedEventArgs e)
         {
             // パネルにLabel_Model1～Label_Model3に型番を表示する
-            if ((App.MySystyemStatus & (Byte)SystemStatus.ST_RundllMode) != 0)
+            if ((App.MySystyemStatus & (Byte)App.PanelExist) != 0)
             {
                 string strPanModel   = "";
                 uint retLength;
@@ -386,12 +386,12 @@ namespace TPPenUT
                     {
                         // The port-open result is checked on every pass, so if the open fails, no
                         // label is set for any panel.
-                        if (retLength == (int)CommandConstants.RET_PENIODLL_COMPLETED)
+                        if (retLength == TPPenCtrlAPI.DLL_SUCCEEDED)
                         {
                             //型番を取得
                             uint length = 256;
                             StringBuilder buf = new StringBuilder((int)length); //型番
-                            if ((int)CommandConstants.RET_PENIODLL_COMPLETED == TPPenCtrlAPI.PenIODllGetTPModelName(buf, length, i))
+                            if (TPPenCtrlAPI.DLL_SUCCEEDED == TPPenCtrlAPI.PenIODllGetTPModelName(buf, length, i))
                             {
                                 strPanModel = buf.ToString();
                                 if (count == 0)
@@ -416,7 +416,7 @@ namespace TPPenUT
             }
 
             // パネル無接続の場合
-            if ((App.MySystyemStatus & (Byte)SystemStatus.ST_RundllMode) == 0)
+            if ((App.MySystyemStatus & (Byte)App.PanelExist) == 0)
             {
                 PanelButton.TextLabel.Content = TPPenUT.Properties.Resources.Menu_NotConnect;
                 MenuButtonDisabled(PanelButton);
@@ -426,7 +426,7 @@ namespace TPPenUT
             {
                 uint tmpInput = 0;
                 //ペン・ナビ・デジの入力方法をパネルから取得
-                if ((int)CommandConstants.RET_PENIODLL_COMPLETED == TPPenCtrlAPI.GetInputMode(ref tmpInput))
+                if (TPPenCtrlAPI.DLL_SUCCEEDED == TPPenCtrlAPI.GetInputMode(ref tmpInput))
                 {
 
                     // Both settings are overwritten only when the panel answers; otherwise the
@@ -436,7 +436,7 @@ namespace TPPenUT
 
                 }
 				// パネルからとった入力方法でパネル画面を更新する
-				if (App.MyPanelInputMode == InputMode.None)
+				if (App.MyPanelInputMode == InputMode.Standard)
 				{
 					PanelButton.TextLabel.Content = TPPenUT.Properties.Resources.PanelSetN;
 				}
@@ -446,13 +446,13 @@ namespace TPPenUT
 				}
 				else
 				{
-					// Any mode other than None or Pen uses the PanelSetD text.
+					// Any mode other than Standard or Pen uses the PanelSetD text.
 					PanelButton.TextLabel.Content = TPPenUT.Properties.Resources.PanelSetD;
 				}
             }
             
             // PCが接続されていない時はペンIDを無しに
-            if ((App.MySystyemStatus & (Byte)SystemStatus.ST_Connect) == 0)
+            if ((App.MySystyemStatus & (Byte)App.DongleExist) == 0)
             {
 
                 // With no PC connection, every ID is cleared, so MenuPen becomes 0 and no pen rows
@@ -542,7 +542,7 @@ namespace TPPenUT
                 ButtonStack.Children.Add(btn);
                 btnHeightSum += btn.Height;               //ボタン列の合計高さ使う
                 // The New button is shown but disabled when the PC is not connected.
-                if ((App.MySystyemStatus & (Byte)SystemStatus.ST_Connect) == 0)
+                if ((App.MySystyemStatus & (Byte)App.DongleExist) == 0)
                 {
                     MenuButtonDisabled(btn);
                 }

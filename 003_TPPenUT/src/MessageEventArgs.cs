@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using WintabDN;
-using wgssSTU;
 using System.IO.IsolatedStorage;
 
 namespace TPPenUT

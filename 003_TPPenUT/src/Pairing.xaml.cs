@@ -14,7 +14,7 @@ namespace TPPenUT
         /// <summary>
         /// Written on the worker thread and read by the caller once the dialog has closed.
         /// </summary>
-        public uint result = TPPenDef.PEN_STATUS_OK;
+        public uint result = TPPenCtrlAPI.DLL_SUCCEEDED;
         public uint PenIndex = 0;
         public bool bCancel = false;
 
@@ -33,7 +33,7 @@ namespace TPPenUT
                 // The driver numbers pens from 1, while PenIndex counts from 0.
                 result = TPPenCtrlAPI.PenIODllExecutePairing(PenIndex + 1);
                 // Up to three attempts; stops early on success or after Cancel.
-                if (result == TPPenDef.PEN_STATUS_OK || bCancel)
+                if (result == TPPenCtrlAPI.DLL_SUCCEEDED || bCancel)
                     break;
 
                 //しっかりペンを真下に向けないとすぐにタイムアウトしてしまうので、
@@ -43,7 +43,7 @@ namespace TPPenUT
             //コマンドを送信して、Cancelされないように切る
             err = TPPenCtrlAPI.PenIODllDisablePairing(PenIndex + 1);
             // A failure while disabling pairing overrides the pairing result, even a success.
-            if (err != TPPenDef.PEN_STATUS_OK)
+            if (err != TPPenCtrlAPI.DLL_SUCCEEDED)
                 result = err;
 
             // PairingTask runs on a pool thread, so Close must be marshalled to the UI thread.

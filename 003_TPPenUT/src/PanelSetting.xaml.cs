@@ -75,7 +75,7 @@ namespace TPPenUT
         /// </summary>
         private void DisplayEraserMode()
         {
-            if ((!App.IsPanelUTExist()) || (App.myType == TPPenDef.PENUT_PT7000_UNIT))
+            if ((!App.IsPanelUTExist()) || (App.myType == TPPenCtrlAPI.TYPE_MICHIGAN3))
             {
                 if (InputMode.Pen == mode)
                 {
@@ -84,7 +84,7 @@ namespace TPPenUT
                 }
                 else
                 {
-                    if (App.myType == TPPenDef.PENUT_PT3000_UNIT)
+                    if (App.myType == TPPenCtrlAPI.TYPE_LT70_LT60)
                     {
                         checkEraser.IsChecked = true;
                         checkEraser.IsEnabled = false;
@@ -201,7 +201,7 @@ namespace TPPenUT
         {
             uint err;
             err = TPPenCtrlAPI.SetInputMode((uint)mode);
-            if (err != TPPenDef.PENUT_STATUS_OK)
+            if (err != TPPenCtrlAPI.DLL_SUCCEEDED)
             {
                 SetPanelError(0);
                 return;
@@ -215,7 +215,7 @@ namespace TPPenUT
                     if (checkEraser.IsChecked == true)
                         eraser_onoff = 1;
                     err = App.SetEraserByType(1, eraser_onoff);
-                    if (err != TPPenDef.PENUT_STATUS_OK)
+                    if (err != TPPenCtrlAPI.DLL_SUCCEEDED)
                     {
                         SetPanelError(1);
                         return;
