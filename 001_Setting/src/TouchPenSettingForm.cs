@@ -171,10 +171,12 @@ namespace Setting
             ShowTable(detail.TablePoint, detail.TableThick, detail.TableNum);
             FunctionSwitch[] functions = { detail.S1, detail.S2, detail.S3, detail.S4 };
             KeyFunctionData[] keys = { detail.KeyFunctionS1, detail.KeyFunctionS2, detail.KeyFunctionS3, detail.KeyFunctionS4 };
+            ComboBox[] boxes = SwitchBoxes();
+            Label[] labels = KeyLabels();
             for (int i = 0; i < functions.Length; i++)
             {
-                SwitchBoxes()[i].SelectedItem = functions[i];
-                KeyLabels()[i].Text = keys[i].DspName;
+                boxes[i].SelectedItem = functions[i];
+                labels[i].Text = keys[i].DspName;
             }
         }
 
