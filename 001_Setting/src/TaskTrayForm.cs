@@ -131,7 +131,7 @@ namespace Setting
                 IpcServerChannel chnl = new IpcServerChannel(hashtable, null);
                 ChannelServices.RegisterChannel(chnl, ensureSecurity: Environment.OSVersion.Platform == PlatformID.Win32NT);
                 RemoteMsg = new RemoteMessage();
-                RemoteMsg.eventCall += msg_eventCall;
+                RemoteMsg.eventCall += (option, mode) => (int)Invoke(new RemoteMessageHandler(msg_eventCall), option, mode);
                 RemotingServices.Marshal(RemoteMsg, "message", typeof(RemoteMessage));
                 menu = new MainMenuForm();
                 if (PenIODllAPI.IsPanelExist(ref Program.ConnectedPanel) == 1)
