@@ -249,20 +249,33 @@ namespace Setting
 
         private void buttonSavePreset_Click(object sender, EventArgs e)
         {
+            int[] press = new int[Definition.MaxSegment], thick = new int[Definition.MaxSegment];
+            int count;
+            if (!ReadTable(press, thick, out count))
+            {
+                return;
+            }
             PresetForm form = new PresetForm();
-            form.PressureTable = TablePoints();
+            // The table's own values, on a scale of 4095 that PresetForm turns back into them.
+            form.PressureTable = new Point[count];
+            for (int i = 0; i < count; i++)
+            {
+                form.PressureTable[i] = new Point(press[i], thick[i]);
+            }
             form.TouchLevel = (int)numericUpDownTouchLevel.Value;
-            form.PictureBoxWidth = pictureBoxTable.Width;
-            form.PictureBoxHeight = pictureBoxTable.Height;
+            form.PictureBoxWidth = 4095;
+            form.PictureBoxHeight = 4095;
             form.ShowDialog(this);
             FillPresets();
         }
 
-        private void buttonApply_Click(object sender, EventArgs e)
+        /// <summary>
+        /// Reads the grid into press and thick; false, after the table message, when the table
+        /// breaks the rules of IsValidTable.
+        /// </summary>
+        private bool ReadTable(int[] press, int[] thick, out int count)
         {
-            int penId = SelectedPen;
-            int[] press = new int[Definition.MaxSegment], thick = new int[Definition.MaxSegment];
-            int count = 0;
+            count = 0;
             foreach (DataGridViewRow row in dataGridViewTable.Rows)
             {
                 if (row.IsNewRow)
@@ -280,6 +293,18 @@ namespace Setting
             if (!IsValidTable(press, thick, count))
             {
                 MessageBox.Show(Properties.Resources.ERR_PRESSURE_TABLE, Properties.Resources.TITLE_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+            return true;
+        }
+
+        private void buttonApply_Click(object sender, EventArgs e)
+        {
+            int penId = SelectedPen;
+            int[] press = new int[Definition.MaxSegment], thick = new int[Definition.MaxSegment];
+            int count;
+            if (!ReadTable(press, thick, out count))
+            {
                 return;
             }
             TouchPenDetail detail = Program.TouchPenList[penId].DetailInfo;

@@ -74,7 +74,16 @@ namespace Setting.Tests
         public void PresetSavedFromFormIsInPresetIniAndLoadsBack()
         {
             TouchPenSettingForm form = Open();
-            SetTable(form, 77, 0, 0, 4095, 4095);
+            string presetIni = Path.Combine(fixture.UserFolder, "Preset.ini");
+            string before = File.Exists(presetIni) ? File.ReadAllText(presetIni) : null;
+            SetTable(form, 77, 100, 100);
+            Form shown = null;
+            SettingFixture.When(() => (shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is PresetForm || f.Text == Properties.Resources.TITLE_ERROR)) != null, () => shown.Close());
+            SettingFixture.Get<Button>(form, "buttonSavePreset").PerformClick();
+            Assert.Equal(Properties.Resources.TITLE_ERROR, shown.Text);
+            Assert.Equal(before, File.Exists(presetIni) ? File.ReadAllText(presetIni) : null);
+
+            SetTable(form, 77, 0, 0, 2000, 1000, 4095, 4095);
             SettingFixture.WhenShown<PresetForm>(preset =>
             {
                 SettingFixture.Get<TextBox>(preset, "textBoxNewPreset").Text = "FromForm";
@@ -83,15 +92,15 @@ namespace Setting.Tests
             SettingFixture.Get<Button>(form, "buttonSavePreset").PerformClick();
             try
             {
-                IniFile ini = new IniFile(Path.Combine(fixture.UserFolder, "Preset.ini"));
+                IniFile ini = new IniFile(presetIni);
                 Assert.Equal("77", ini["FromForm", "TOUCH_LEVEL"]);
-                Assert.Equal("4095", ini["FromForm", "TBL_P2"]);
+                Assert.Equal(new[] { "2000", "1000", "4095" }, new[] { ini["FromForm", "TBL_P2"], ini["FromForm", "TBL_T2"], ini["FromForm", "TBL_P3"] });
 
                 SetTable(form, 5, 0, 0, 10, 10, 20, 20);
                 SettingFixture.Get<ComboBox>(form, "comboBoxPreset").SelectedItem = "FromForm";
                 SettingFixture.Get<Button>(form, "buttonLoadPreset").PerformClick();
                 Assert.Equal(77, SettingFixture.Get<NumericUpDown>(form, "numericUpDownTouchLevel").Value);
-                Assert.Equal(new[] { 0, 0, 4095, 4095 }, Table(form));
+                Assert.Equal(new[] { 0, 0, 2000, 1000, 4095, 4095 }, Table(form));
             }
             finally
             {
