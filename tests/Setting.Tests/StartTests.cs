@@ -33,5 +33,37 @@ namespace Setting.Tests
             Assert.All(new[] { menu.labelTouchPenSetting, menu.labelWorkingSetting, menu.labelVersionInfo, menu.labelClose }, label => Assert.True(label.Enabled));
             SettingFixture.CloseMenu();
         }
+
+        [Fact]
+        public void LowBatteryNoticeOnlyForAPenUnderItsFirstThreshold()
+        {
+            NotifyIcon icon = SettingFixture.Get<NotifyIcon>(fixture.Tray, "notifyIconTaskTray");
+            icon.BalloonTipText = "";
+            try
+            {
+                // Pen 2's 1.20 V is 50 % between the default 0.90 V and 1.50 V, over the 20 % of
+                // RemainingBattery1.
+                NextPenStatus();
+                Assert.Equal("", icon.BalloonTipText);
+
+                // From 1.15 V it is 14 %.
+                Program.ServiceModeList[2].ThresholdVolt = 1.15m;
+                NextPenStatus();
+                Assert.Contains("(" + Properties.Resources.TOUCHPEN + " 2)", icon.BalloonTipText);
+            }
+            finally
+            {
+                Program.ServiceModeList[2].Clear();
+            }
+        }
+
+        /// <summary>
+        /// Runs the message loop until the tray's timer has read the pens again.
+        /// </summary>
+        private static void NextPenStatus()
+        {
+            Program.TouchPenList[2].BatteryVolt = 0;
+            Assert.True(SettingFixture.Pump(() => Program.TouchPenList[2].BatteryVolt > 0));
+        }
     }
 }
