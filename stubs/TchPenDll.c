@@ -404,12 +404,33 @@ uint32_t CancelMultiDisplayIndex(void) { log_line("cancel display index", 0, 0);
 
 uint32_t TchPenSetSecurityInfo(const uint16_t *path) { return OK; }
 
-/* Firmware update: kind 1 is the pen (penid is its number in the list), others the receiver. */
+/* Firmware update: kind 1 is the pen (penid is its number in the list), others the receiver.
+ * The image is read from the file named at the start, so a file that cannot be read stops it. */
 static uint32_t fw_kind, fw_pen;
+static char fw_file[1024];
+
+/* Size of the image file in bytes, -1 when it cannot be read. */
+static long image_size(void)
+{
+    FILE *f = fopen(fw_file, "rb");
+    long n = -1;
+    if (f) {
+        fseek(f, 0, SEEK_END);
+        n = ftell(f);
+        fclose(f);
+    }
+    return n;
+}
 
 uint32_t FirmUpdateStart(uint32_t kind, const uint16_t *file, uint32_t penid)
 {
+    uint32_t i;
     if (!file || !file[0])
+        return ERR_PARAMETER;
+    for (i = 0; i < sizeof fw_file - 1 && file[i]; i++)
+        fw_file[i] = (char)file[i];
+    fw_file[i] = 0;
+    if (image_size() < 0)
         return ERR_PARAMETER;
     fw_kind = kind;
     fw_pen = penid;
@@ -423,9 +444,9 @@ uint32_t FirmUpdate(uint32_t kind, const uint16_t *file) { return FirmUpdateStar
 /* Each step writes a fifth of the image; once all is written the progress reads 200. */
 uint32_t FirmUpdateContinue(uint32_t kind)
 {
-    if (fw_progress < 0)
+    if (fw_progress < 0 || image_size() < 0)
         return ERR_PARAMETER;
-    fw_progress = fw_progress >= 100 ? 200 : fw_progress + 20;
+    fw_progress = fw_progress >= 80 ? 200 : fw_progress + 20;
     return OK;
 }
 
@@ -437,7 +458,7 @@ uint32_t FirmUpdateProgress(uint32_t *progress)
 
 uint32_t FirmUpdateEnd(uint32_t kind)
 {
-    if (fw_progress != 200)
+    if (fw_progress != 200 || image_size() <= 0)     /* an empty image is refused */
         return ERR_PARAMETER;
     if (kind == 1 && fw_pen >= 1 && fw_pen <= MAXPEN)
         pens[fw_pen - 1].version[3]++;

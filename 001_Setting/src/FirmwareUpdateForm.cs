@@ -159,6 +159,8 @@ namespace Setting
 
             uiUpDateState = UPDSTS_START;
 
+            // A running update is not started again; OK comes back when it fails.
+            buttonOK.Enabled = false;
             timerProgressbar.Enabled = true;
         }
 
@@ -268,10 +270,11 @@ namespace Setting
                     // PenID is passed in receiver mode too.
                     uiResult = PenIODllAPI.FirmUpdateStart(ChNum.updateNum, sFileName, (uint)PenID);
 
-                    // A failed start keeps the state at START, so it is tried again on the next
-                    // tick with no retry limit.
+                    // A failed start stops the update and says so.
                     if (1 != uiResult)
                     {
+                        UpdateFailed();
+                        return;
                     }
                     else
                     {
@@ -286,12 +289,12 @@ namespace Setting
                         uiWaitNum = 300;
                         uiRetryCount++;
                         // Failures one to four wait 300 ticks and retry; the fifth in a row stops
-                        // the timer. A success resets the count, so only consecutive failures
-                        // count.
+                        // the timer and tells the user. A success resets the count, so only
+                        // consecutive failures count.
                         if (uiRetryCount > 4)
                         {
-                            uiUpDateState = UPDSTS_NONE;
-                            timerProgressbar.Enabled = false;
+                            UpdateFailed();
+                            return;
                         }
 
                     }
@@ -308,8 +311,8 @@ namespace Setting
                         uiRetryCount++;
                         if (uiRetryCount > 4)
                         {
-                            uiUpDateState = UPDSTS_NONE;
-                            timerProgressbar.Enabled = false;
+                            UpdateFailed();
+                            return;
                         }
                     }
                     else
@@ -325,11 +328,11 @@ namespace Setting
                         timerProgressbar.Enabled = false;
 
                         GetParam();
-                      
+
+                        // Set to 100 only when FirmUpdateEnd succeeds; from then on the check
+                        // below keeps later reports from overwriting it.
+                        progressBar1.Value = PROGRESS_100;
                     }
-                    // Set to 100 even when FirmUpdateEnd fails; from then on the check below keeps
-                    // later reports from overwriting it.
-                    progressBar1.Value = PROGRESS_100;
                     break;
                 default:
                     break;
@@ -361,6 +364,17 @@ namespace Setting
         }
 
         /// <summary>
+        /// Stops a failed update, tells the user and lets OK start it again.
+        /// </summary>
+        private void UpdateFailed()
+        {
+            uiUpDateState = UPDSTS_NONE;
+            timerProgressbar.Enabled = false;
+            buttonOK.Enabled = true;
+            labelStateInfo.Text = Properties.Resources.MSG_UPDATE_FAILED;
+        }
+
+        /// <summary>
         /// ファイルPathのdialog
         /// </summary>
         /// <param name="sender"></param>
@@ -369,15 +383,17 @@ namespace Setting
         {
             string[] filePaths;
 
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            // Cancelling keeps the previous folder and file list.
-            if (fbd.ShowDialog(this) == DialogResult.OK)
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
             {
-                textBox2.Text = fbd.SelectedPath;
-            }
-            else
-            {
-                return;
+                // Cancelling keeps the previous folder and file list.
+                if (fbd.ShowDialog(this) == DialogResult.OK)
+                {
+                    textBox2.Text = fbd.SelectedPath;
+                }
+                else
+                {
+                    return;
+                }
             }
             // Pen updates list *.zbp and receiver updates *.zbd, top folder only; a folder without
             // them leaves the list empty.

@@ -47,10 +47,12 @@ namespace Setting
                 }
                 XmlSerializer serializer = new XmlSerializer(typeof(LocalSettings));
                 // FileMode.Create overwrites an existing file; a missing directory throws and
-                // returns false.
-                FileStream fs = new FileStream(settingFilePath, FileMode.Create);
-                serializer.Serialize(fs, LocalSetting);
-                fs.Close();
+                // returns false. The file is closed even when writing fails.
+                using (FileStream fs = new FileStream(settingFilePath, FileMode.Create))
+                {
+                    serializer.Serialize(fs, LocalSetting);
+                    fs.Close();
+                }
             }
             catch
             {

@@ -61,9 +61,10 @@ namespace Setting
 			}
 
 			// This instance is never shown. It only supplies the width shared by every row and
-			// entry.
+			// entry, and is disposed once read.
 			PenMenuForm formPenMenu = new PenMenuForm();
 			int itempSize = formPenMenu.Size.Width;
+			formPenMenu.Dispose();
 			
 			//メインメニューのサイズを選択したペンリストに合わせて変更する
 			this.ClientSize = new System.Drawing.Size(itempSize, 128 + 50 * iPens);

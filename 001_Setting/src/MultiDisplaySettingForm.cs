@@ -78,11 +78,12 @@ namespace Setting
                 m_strDeviceInstance[cnt] = "";
             }
             cnt = 0;
-            while (cnt < m_iDisplayNum)
+            // A cancel while the thread sleeps ends the loop before another touch wait starts.
+            while (cnt < m_iDisplayNum && !m_bCancel)
             {
-                // Moves the prompt over the screen being assigned; width 3840 with 2 displays puts
-                // it at x 0, then x 1920, 1920 wide.
-                labelMessage.SetBounds(iScreenWidth * cnt / m_iDisplayNum, iScreenHeight / 2 - 64, iScreenWidth / m_iDisplayNum, 128);
+                // Moves the prompt over the screen being assigned, on the UI thread; width 3840
+                // with 2 displays puts it at x 0, then x 1920, 1920 wide.
+                Invoke(new MethodInvoker(() => labelMessage.SetBounds(iScreenWidth * cnt / m_iDisplayNum, iScreenHeight / 2 - 64, iScreenWidth / m_iDisplayNum, 128)));
 
                 uint errcode = PenIODllAPI.SetMultiDisplayIndex((uint)cnt, ref m_strDeviceInstance[cnt]);
                 if (m_bCancel) {
@@ -125,10 +126,13 @@ namespace Setting
                 PenIODllAPI.SetMultiDisplayDeviceInstance((uint)cnt, ref m_strDeviceInstance[cnt]);
             }
 
-            // Cleared before Close so the wait loop in Cancel can end.
+            // After a cancel, Cancel closes the form once this flag is cleared; otherwise the
+            // form is closed here, on the UI thread.
+            if (!m_bCancel)
+            {
+                BeginInvoke(new MethodInvoker(Close));
+            }
             m_bSetIndex = false;
-
-            Close();
         }
 
         private void MultiDisplaySettingForm_KeyDown(object sender, KeyEventArgs e)

@@ -1567,7 +1567,7 @@ namespace Setting
             // initialisation is not attempted and false is returned.
             if (InitKind == InitKindPen)
             {
-                Mutex mutex = new Mutex();
+                Mutex mutex = null;
                 if (!GetDriverMutex(ref mutex))
                 {
                     return false;
@@ -1597,7 +1597,7 @@ namespace Setting
             {
                 // Finalisation runs only if the driver mutex can be created. If GetDriverMutex
                 // gives up, _PenIODllFinalizeUT is never called.
-                Mutex mutex = new Mutex();
+                Mutex mutex = null;
                 if (GetDriverMutex(ref mutex))
                 {
                     _PenIODllFinalizeUT(0);
@@ -1667,7 +1667,7 @@ namespace Setting
         /// <summary>
         /// モーションデータ取得
         /// </summary>
-        public static unsafe UInt32 GetMotionData(int PenID, MOTION_DATA_ST Motion_data_st)
+        public static unsafe UInt32 GetMotionData(int PenID, ref MOTION_DATA_ST Motion_data_st)
         {
             try
             {
@@ -2101,7 +2101,7 @@ namespace Setting
                 TD_REQ_PENID_INF TPen = new TD_REQ_PENID_INF();
                 TPen.ConnectType = 0;
                 TPen.PenID = Program.DongleData.m_dwPairID[PenID - 1];
-                UInt32 ret = _GetPenParam(&TPen, NUM_DONGLE_ID, pParam);
+                UInt32 ret = _GetPenParam(&TPen, NUM_PEN_DONGLE_ID, pParam);
                 param = (DONGLE_ID_ST)Marshal.PtrToStructure(pParam, typeof(DONGLE_ID_ST));
                 Marshal.FreeCoTaskMem(pParam);
                 return ret;
@@ -2428,7 +2428,7 @@ namespace Setting
                 TD_REQ_PENID_INF TPen = new TD_REQ_PENID_INF();
                 TPen.ConnectType = 0;
                 TPen.PenID = Program.DongleData.m_dwPairID[PenID - 1];
-                UInt32 ret = _SetPenParam(&TPen, NUM_DONGLE_ID, pParam);
+                UInt32 ret = _SetPenParam(&TPen, NUM_PEN_DONGLE_ID, pParam);
                 Marshal.FreeCoTaskMem(pParam);
                 return ret;
             }
@@ -3217,11 +3217,12 @@ namespace Setting
                 UInt32 ret;
                 char[] deviceInstance = new char[MAX_PATH];
                 // An empty string keeps the zero-filled MAX_PATH buffer. A non-empty string
-                // replaces it with an array exactly as long as the string. A null string throws
-                // here and is reported through the catch.
+                // replaces it with its characters padded with NULs to at least MAX_PATH, so a
+                // shorter one ends in a terminator. A null string throws here and is reported
+                // through the catch.
                 if (strDeviceInstance.Length > 0)
                 {
-                    deviceInstance = strDeviceInstance.ToCharArray();
+                    deviceInstance = strDeviceInstance.PadRight(MAX_PATH, '\0').ToCharArray();
                 }
                 // The size passed is always MAX_PATH * sizeof(char) = 260 * 2 = 520 bytes,
                 // whatever the string's length.
@@ -3298,10 +3299,17 @@ namespace Setting
                 RegistryKey regKey = Registry.LocalMachine.OpenSubKey(strRegKey, false);
                 if (regKey != null)
                 {
-                    // The cast throws if the value is missing (null) or is not a DWORD. The empty
-                    // catch below then leaves iDefault as the result.
-                    value = (int)regKey.GetValue(strRegValue);
-                    regKey.Close();
+                    // The cast throws if the value is missing (null) or is not a DWORD. The key is
+                    // closed all the same, and the empty catch below then leaves iDefault as the
+                    // result.
+                    try
+                    {
+                        value = (int)regKey.GetValue(strRegValue);
+                    }
+                    finally
+                    {
+                        regKey.Close();
+                    }
                 }
             }
             catch (Exception)

@@ -255,10 +255,10 @@ namespace Setting
                         MessageBox.Show(msg, Properties.Resources.TITLE_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
-                }
 
-                //施行成功
-                DialogResult = DialogResult.OK;
+                    //施行成功
+                    DialogResult = DialogResult.OK;
+                }
             }
             else if (radioDelete.Checked)
             {
@@ -267,7 +267,7 @@ namespace Setting
                 if (0 == name.Length)
                 {
                     MessageBox.Show(Properties.Resources.ERR_PRESET_SELECT, Properties.Resources.TITLE_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    comboBoxOverwritePreset.Focus();
+                    comboBoxDeletePreset.Focus();
                     return;
                 }
 
@@ -285,10 +285,10 @@ namespace Setting
                         MessageBox.Show(msg, Properties.Resources.TITLE_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
-                }
 
-                //施行成功
-                DialogResult = DialogResult.OK;
+                    //施行成功
+                    DialogResult = DialogResult.OK;
+                }
             }
         }
     }

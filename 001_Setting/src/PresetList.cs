@@ -209,9 +209,8 @@ namespace Setting
                 }
 
 
-                // On first run the default Preset.Ini is copied in. GetFullPath resolves it
-                // against the current working directory, and a missing source makes the copy
-                // throw, so the read returns false.
+                // On first run the default Preset.Ini is copied in from the program's folder; a
+                // missing source makes the copy throw, so the read returns false.
                 if (!System.IO.File.Exists(presetName))
                 {
                     //ディレクトリを作成
@@ -229,7 +228,7 @@ namespace Setting
                     }
 
                     //初期状態のファイルをコピー
-                    string presetIni = System.IO.Path.GetFullPath("Preset.Ini");
+                    string presetIni = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Preset.Ini");
                     System.IO.File.Copy(presetIni, presetName);
                 }
 

@@ -51,14 +51,15 @@ namespace Setting
 				//クラスのインスタンスを作成
 				XmlSerializer xmlSerializer = new XmlSerializer(typeof(TPPenUTSettings.LocalSettings));
 	
-				//書き込むファイル(デフォルトパス)を開く
-				FileStream fileStream = new FileStream(sPath, FileMode.Create);
+				//書き込むファイル(デフォルトパス)を開く (closed by using, a failed write included)
+				using (FileStream fileStream = new FileStream(sPath, FileMode.Create))
+				{
+					//シリアル化し、XMLファイルに保存する
+					xmlSerializer.Serialize(fileStream, TPPenUTLocalSetting);
 
-				//シリアル化し、XMLファイルに保存する
-				xmlSerializer.Serialize(fileStream, TPPenUTLocalSetting);
-
-				//ファイルを閉じる
-				fileStream.Close();
+					//ファイルを閉じる
+					fileStream.Close();
+				}
 
 				return true;
 			}

@@ -1063,6 +1063,11 @@ namespace Setting
                 {
                     notifyIconTaskTray.Icon = Resources.notifyIconTaskTrayIconNull;
                     notifyIconTaskTray.Visible = false;
+                }
+                else
+                {
+                    notifyIconTaskTray.Icon = Resources.notifyIconTaskTray;
+                    notifyIconTaskTray.Visible = true;
                     GetPairingList();
                     UpdatePenStatus();
                 }

@@ -38,11 +38,10 @@ namespace Setting
 
                 // リストの要素数を取得する
                 int element = IniFile.GetInt32(sectionBase, "POINT_NUMBER");
-                // A count of zero passes, leaving the lists empty, and GetThickness then throws
-                // when indexing them.
-                if ((element < 0) || (4095 < element))
+                // A count of zero fails too, since GetThickness needs at least one point.
+                if ((element < 1) || (4095 < element))
                 {
-                    // リストが、0～4095の範囲でない場合は、エラー終了する。
+                    // リストが、1～4095の範囲でない場合は、エラー終了する。
                     return false;
                 }
 

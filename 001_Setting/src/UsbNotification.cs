@@ -90,6 +90,9 @@ namespace Setting
 
             // 登録
             notificationHandle = RegisterDeviceNotification(windowHandle, devBroadcastDeviceInterfaceBuffer, 0);
+
+            // The filter is copied at registration, so the buffer is freed at once.
+            Marshal.FreeHGlobal(devBroadcastDeviceInterfaceBuffer);
         }
 
         /// <summary>

@@ -39,9 +39,15 @@ namespace Setting
                 // EnableWideBoardModeを取得
                 if (rKeyRoot != null)
                 {
-                    // EnableWideBoardModeを取得する
-                    iEnableWideBoardMode = (int)rKeyRoot.GetValue(rI_EnableWideBoardMode);
-                    rKeyRoot.Close();
+                    // EnableWideBoardModeを取得する (the key is closed even when the cast throws)
+                    try
+                    {
+                        iEnableWideBoardMode = (int)rKeyRoot.GetValue(rI_EnableWideBoardMode);
+                    }
+                    finally
+                    {
+                        rKeyRoot.Close();
+                    }
                 }
             }
             catch (Exception)
@@ -127,9 +133,9 @@ namespace Setting
             // ****** SG#5541 Add Start ******
             // Original(2)が表示されないように、Extend-Right(1)に置き換える
             int inputModeIndex = this.comboBoxInputMode.SelectedIndex;
-            // Indexes above 2 drop by one so that index 3 still selects the same item once item 2
-            // is removed below.
-            if(inputModeIndex > 2)
+            // Indexes from 2 drop by one, so that Original (2) becomes Extend-Right (1) and index 3
+            // still selects the same item once item 2 is removed below.
+            if(inputModeIndex >= 2)
                 inputModeIndex--;
             // ****** SG#5541 Add End ******
 

@@ -32,9 +32,12 @@ namespace Setting.Tests
         [Fact]
         public void InputModeAppliedWithOkReachesDriverAndBothSettingsFiles()
         {
+            // Original (2), which the list no longer holds, shows as Extend-Right.
+            PenIODllAPI.SetInputMode(2);
             WorkingSettingForm form = OpenWorkingSettingFromMenu(fixture);
             ComboBox mode = SettingFixture.Get<ComboBox>(form, "comboBoxInputMode");
             Assert.Equal(new[] { "Extend-Left", "Extend-Right", "Pen-Digitizer" }, mode.Items.Cast<string>());
+            Assert.Equal("Extend-Right", mode.SelectedItem);
             mode.SelectedItem = "Pen-Digitizer";
             SettingFixture.Get<Button>(form, "buttonOK").PerformClick();
 
@@ -60,6 +63,8 @@ namespace Setting.Tests
                 key.SetValue("EnableWideBoardMode", 1);
             }
             WorkingSettingForm form = OpenWorkingSettingFromMenu(fixture);
+            // The touch thread must leave the form's controls to the UI thread.
+            Control.CheckForIllegalCrossThreadCalls = true;
             try
             {
                 CheckBox multi = SettingFixture.Get<CheckBox>(form, "checkBoxMultiDisplay");
@@ -71,6 +76,15 @@ namespace Setting.Tests
                 Assert.Equal(3, displays.m_iDisplayNum);
                 Assert.True(SettingFixture.Pump(() => displays.IsDisposed, 20));
                 Assert.Equal(3, SettingFixture.Get<string[]>(displays, "m_strDeviceInstance").Where(s => s != "").Distinct().Count());
+
+                // Escape while the thread waits after the first display ends the run there.
+                SettingFixture.Get<Button>(form, "buttonDisplaySetting").PerformClick();
+                displays = SettingFixture.OpenForm<MultiDisplaySettingForm>();
+                string[] assigned = SettingFixture.Get<string[]>(displays, "m_strDeviceInstance");
+                Assert.True(SettingFixture.Pump(() => !string.IsNullOrEmpty(assigned[0])));
+                typeof(MultiDisplaySettingForm).GetMethod("MultiDisplaySettingForm_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(displays, new object[] { displays, new KeyEventArgs(Keys.Escape) });
+                Assert.True(SettingFixture.Pump(() => displays.IsDisposed));
+                Assert.Single(assigned, s => s != "");
                 SettingFixture.Get<Button>(form, "buttonOK").PerformClick();
                 PenIODllAPI.TD_DISPLAY_SETTING setting = new PenIODllAPI.TD_DISPLAY_SETTING();
                 PenIODllAPI.GetMultiDisplaySetting(ref setting);
@@ -79,6 +93,7 @@ namespace Setting.Tests
             }
             finally
             {
+                Control.CheckForIllegalCrossThreadCalls = false;
                 Registry.LocalMachine.DeleteSubKey(@"Software\SHARP\Touch Pen");
                 form.Close();
             }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -43,6 +44,30 @@ namespace Setting.Tests
             {
                 Program.PresetList = saved;
                 saved.Remove("Mine");
+            }
+        }
+
+        [Fact]
+        public void TestDrawIniNeedsAPointForTheThickness()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "testdraw-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string current = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(folder);
+            try
+            {
+                File.WriteAllText("TestDraw.ini", "[DRAW_TEST_SELECT]\nSELECT=1\n[DRAW_TEST1]\nPOINT_NUMBER=2\nPRES0=0\nTHICKNESS0=1\nPRES1=100\nTHICKNESS1=5\n");
+                TestDrawInfoIniFile draw = new TestDrawInfoIniFile();
+                Assert.True(draw.Read());
+                Assert.Equal(5, draw.GetThickness(150));
+
+                File.WriteAllText("TestDraw.ini", "[DRAW_TEST_SELECT]\nSELECT=1\n[DRAW_TEST1]\nPOINT_NUMBER=0\n");
+                Assert.False(new TestDrawInfoIniFile().Read());
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(current);
+                Directory.Delete(folder, true);
             }
         }
     }

@@ -23,6 +23,9 @@ namespace Setting.Tests
             Program.bAllUser = allUser;
             Program.AppSaveDirFlag = saveDir;
             Program.AppSaveDir = Path.Combine(fixture.Home, "save");
+            // The default presets come from the program's folder, whatever the current one.
+            string current = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(fixture.Home);
             try
             {
                 Program.PresetList = new PresetList();
@@ -45,6 +48,7 @@ namespace Setting.Tests
             }
             finally
             {
+                Directory.SetCurrentDirectory(current);
                 Program.LocalPenSettingList[0].Clear();
                 Program.PresetList = presets;
                 Program.bAllUser = false;

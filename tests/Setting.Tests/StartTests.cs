@@ -31,6 +31,12 @@ namespace Setting.Tests
 
             Assert.Equal(new[] { "PenInfo1", "PenInfo2" }, menu.Controls.OfType<PenMenuForm>().Select(p => p.Name).Where(n => n.StartsWith("PenInfo")).OrderBy(n => n));
             Assert.All(new[] { menu.labelTouchPenSetting, menu.labelWorkingSetting, menu.labelVersionInfo, menu.labelClose }, label => Assert.True(label.Enabled));
+            // The header row keeps a live font, so it can be drawn.
+            Label header = SettingFixture.Get<Label>(menu.Controls.OfType<PenMenuForm>().First(p => !p.Name.StartsWith("PenInfo")), "labelTouchPenNo");
+            using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(header.Width, header.Height))
+            {
+                header.DrawToBitmap(image, header.ClientRectangle);
+            }
             SettingFixture.CloseMenu();
         }
 

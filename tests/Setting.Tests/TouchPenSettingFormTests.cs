@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -137,6 +138,7 @@ namespace Setting.Tests
             byte[] before = new byte[4];
             PenIODllAPI.GetPenVersion(1, before);
             string state = null;
+            bool okWhileUpdating = true;
             Program.TouchPenList[1].Version = new byte[4];
             SettingFixture.WhenShown<FirmwareUpdateForm>(update =>
             {
@@ -145,6 +147,7 @@ namespace Setting.Tests
                 file.Items.Add("pen.zbp");
                 file.SelectedIndex = 0;
                 SettingFixture.Get<Button>(update, "buttonOK").PerformClick();
+                okWhileUpdating = SettingFixture.Get<Button>(update, "buttonOK").Enabled;
                 Label info = SettingFixture.Get<Label>(update, "labelStateInfo");
                 SettingFixture.When(() => Program.TouchPenList[1].Version[3] == before[3] + 1, () =>
                 {
@@ -155,6 +158,69 @@ namespace Setting.Tests
             SettingFixture.Get<Button>(form, "buttonFirmwareUpdate").PerformClick();
             form.Close();
             Assert.Equal(Properties.Resources.MSG_UPDATE_COMP_CONFIRM, state);
+            Assert.False(okWhileUpdating);
+        }
+
+        [Fact]
+        public void FailedFirmwareUpdateIsReportedAndOkStartsItAgain()
+        {
+            // The stand-in refuses an empty image at the end step, and fails the writing steps
+            // once the image file is gone.
+            string folder = Path.Combine(fixture.Home, "badfirmware");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "empty.zbp"), "");
+            File.WriteAllText(Path.Combine(folder, "gone.zbp"), "image");
+            string[] shown = new string[2];
+            bool[] okAfter = new bool[2];
+            bool completeShown = false;
+            TouchPenSettingForm form = Open();
+            SettingFixture.WhenShown<FirmwareUpdateForm>(update =>
+            {
+                SettingFixture.Get<TextBox>(update, "textBox2").Text = folder;
+                ComboBox file = SettingFixture.Get<ComboBox>(update, "comboBox1");
+                file.Items.AddRange(new object[] { "empty.zbp", "gone.zbp" });
+                Button ok = SettingFixture.Get<Button>(update, "buttonOK");
+                Label info = SettingFixture.Get<Label>(update, "labelStateInfo");
+                MethodInfo tick = typeof(FirmwareUpdateForm).GetMethod("timerProgressbar_Tick", BindingFlags.NonPublic | BindingFlags.Instance);
+                for (int i = 0; i < 2; i++)
+                {
+                    file.SelectedIndex = i;
+                    ok.PerformClick();
+                    // The form's own timer ticks, without the waits between retries.
+                    for (int n = 0; n < 5000 && !ok.Enabled; n++)
+                    {
+                        tick.Invoke(update, new object[] { null, EventArgs.Empty });
+                        if (i == 1 && n == 0)
+                        {
+                            File.Delete(Path.Combine(folder, "gone.zbp"));
+                        }
+                        completeShown |= info.Text == Properties.Resources.MSG_UPDATE_COMP_CONFIRM;
+                    }
+                    shown[i] = info.Text;
+                    okAfter[i] = ok.Enabled;
+                }
+                update.Close();
+            });
+            SettingFixture.Get<Button>(form, "buttonFirmwareUpdate").PerformClick();
+            form.Close();
+            Assert.Equal(new[] { Properties.Resources.MSG_UPDATE_FAILED, Properties.Resources.MSG_UPDATE_FAILED }, shown);
+            Assert.Equal(new[] { true, true }, okAfter);
+            Assert.False(completeShown);
+        }
+
+        [Fact]
+        public void PenReceiverIdIsItsOwnParameterNotTheMode()
+        {
+            PenIODllAPI.MODE_ST mode = new PenIODllAPI.MODE_ST();
+            PenIODllAPI.GetPenParam(1, ref mode);
+            PenIODllAPI.DONGLE_ID_ST id = new PenIODllAPI.DONGLE_ID_ST();
+            Assert.Equal((uint)PenIODllAPI.DLL_SUCCEEDED, PenIODllAPI.GetPenParam(1, ref id));
+            Assert.Equal(Program.DongleData.DongleID, (uint)id.DongleID);
+
+            Assert.Equal((uint)PenIODllAPI.DLL_SUCCEEDED, PenIODllAPI.SetPenParam(1, id));
+            PenIODllAPI.MODE_ST after = new PenIODllAPI.MODE_ST();
+            PenIODllAPI.GetPenParam(1, ref after);
+            Assert.Equal(mode, after);
         }
 
         [Fact]

@@ -279,6 +279,15 @@ namespace Setting.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The update failed. Press OK to try again.
+        /// </summary>
+        internal static string MSG_UPDATE_FAILED {
+            get {
+                return ResourceManager.GetString("MSG_UPDATE_FAILED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The pressure table needs 2 to 8 points from 0 to 4095, with rising pressure and thickness that does not fall.
         /// </summary>
         internal static string ERR_PRESSURE_TABLE {
