@@ -69,6 +69,8 @@ namespace TPPenUT
 
             MemoryStream l_aMem = new MemoryStream();
             l_aBitmap.Save(l_aMem, System.Drawing.Imaging.ImageFormat.Png);
+            // Each resource read makes a new bitmap; it is no longer needed once saved.
+            l_aBitmap.Dispose();
             ImageSource l_aImage = new PngBitmapDecoder(l_aMem, BitmapCreateOptions.None, BitmapCacheOption.Default).Frames[0];
             btobj.Source = l_aImage;
 
@@ -82,6 +84,7 @@ namespace TPPenUT
             // still held by the first decoder.
             l_aMem = new MemoryStream();
             l_aBitmap.Save(l_aMem, System.Drawing.Imaging.ImageFormat.Png);
+            l_aBitmap.Dispose();
             l_aImage = new PngBitmapDecoder(l_aMem, BitmapCreateOptions.None, BitmapCacheOption.Default).Frames[0];
             rssobj.Source = l_aImage;
         }

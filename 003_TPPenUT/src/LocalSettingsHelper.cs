@@ -21,10 +21,12 @@ namespace TPPenUT
                 strFilePath = string.Format("{0}\\{1}", App.MyDocumentFolder, "LocalSetting.config");
                 XmlSerializer xs = new XmlSerializer(typeof(LocalSettings));
 
-                FileStream fileStream = new FileStream(strFilePath, FileMode.Create);
-
-                xs.Serialize(fileStream, LocalSetting);
-                fileStream.Close();
+                // The file is closed even when writing fails.
+                using (FileStream fileStream = new FileStream(strFilePath, FileMode.Create))
+                {
+                    xs.Serialize(fileStream, LocalSetting);
+                    fileStream.Close();
+                }
                 return true;
             }
             catch

@@ -1838,8 +1838,8 @@ namespace TPPenUT
 
                 allTimerStop();
                 this.Close();
-
-
+                // The window is closed, so its status timer is not started again.
+                return;
             }
             else
             {

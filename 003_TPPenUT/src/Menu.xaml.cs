@@ -198,8 +198,11 @@ namespace TPPenUT
                         btn.BatteryImage.Opacity = 1;
                         // 通信強度表示
                         btn.RSSIImage.Opacity = 1;
-                        // ペン先画像表示
-                        btn.PointerImage.Opacity = 1;
+                        // ペン先画像表示 (hidden for App.myType below 7, as at load)
+                        if (App.myType >= 7)
+                        {
+                            btn.PointerImage.Opacity = 1;
+                        }
                         FillImage.GetStateImage(btn.BatteryImage, bVlevel, btn.RSSIImage, sbRSSI);
                     }));
                 }

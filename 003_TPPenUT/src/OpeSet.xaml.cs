@@ -39,12 +39,16 @@ namespace TPPenUT
         {
             App.ButtonDelayZZ();
 
-            // Rolls back only when configBtn turned tiling on and the last loaded or saved state
-            // was off.
+            // Rolls back what configBtn pushed without saving: tiling off when the last loaded or
+            // saved state was off, else the saved setting with its display count.
             if ((this.bSetWMode == true) && (this.initMode == 0))
             {
 
                 TPPenCtrlAPI.PenIODllSetWideBoardMode(0, 0);
+            }
+            else if (this.bSetWMode == true)
+            {
+                TPPenCtrlAPI.PenIODllLoadWideBoardModeSetting();
             }
 
             Close();

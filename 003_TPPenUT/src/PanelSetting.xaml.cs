@@ -57,8 +57,15 @@ namespace TPPenUT
                 Microsoft.Win32.RegistryKey regkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyName, false);
                 if (regkey != null)
                 {
-                    result = (int)regkey.GetValue(valueName);
-                    regkey.Close();
+                    // The key is closed even when the cast throws.
+                    try
+                    {
+                        result = (int)regkey.GetValue(valueName);
+                    }
+                    finally
+                    {
+                        regkey.Close();
+                    }
                 }
                 return result;
             }

@@ -492,7 +492,7 @@ namespace TPPenUT
                 // so a call that never succeeds still yields whatever bytes are in those buffers.
                 for (int index = 0; index < 3; index++)
                 {
-                    retVal = _shbp3_GetLEDControl(iPenIndex, uiPenID, ptrControl, ptrType);
+                    retVal = _shbp3_GetLEDControl(iPenIndex, uiPenID, ptrType, ptrControl);
                     if (retVal == DLL_SUCCEEDED)
                     {
                         break;
@@ -576,11 +576,10 @@ namespace TPPenUT
 
                     for (int index = 0; index < 3; index++)
                     {
-                        // After the LED value is written, the flash enable is set back to 0x00.
-                        // The value this method returns comes from the LED write, not from this
-                        // call.
-                        _shbp3_SetLEDFlashEnable(iPenIndex, uiPenID, 0x00);
-                        if (retVal == DLL_SUCCEEDED)
+                        // After the LED value is written, the flash enable is set back to 0x00,
+                        // retried until that call succeeds. The value this method returns comes
+                        // from the LED write, not from this call.
+                        if (_shbp3_SetLEDFlashEnable(iPenIndex, uiPenID, 0x00) == DLL_SUCCEEDED)
                         {
                             break;
                         }
@@ -1132,11 +1131,12 @@ namespace TPPenUT
                 // 2 * MAX_PATH = 520, because CharSet.Unicode makes each char two bytes.
                 char[] tmpArry = new char[MAX_PATH];
 
-                // A non-empty string replaces the zeroed buffer with the string's own characters.
+                // A non-empty string replaces the zeroed buffer with the string's own characters,
+                // padded with NULs to at least MAX_PATH so a shorter one ends in a terminator.
                 // An empty string leaves 260 zero characters in place.
                 if (strDeviceInstance.Length > 0)
                 {
-                    tmpArry = strDeviceInstance.ToCharArray();
+                    tmpArry = strDeviceInstance.PadRight(MAX_PATH, '\0').ToCharArray();
                 }
 
                 uint cbDeviceInstance = (uint)(2 * MAX_PATH);

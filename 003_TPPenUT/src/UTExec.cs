@@ -56,7 +56,7 @@ namespace TPPenUT
             for (k = 0; k < 10; k++)
             {
                 // Up to 10 attempts with a 1000 ms pipe wait plus 500 ms sleep each; the reply
-                // content is not checked and the result is 0 even if every attempt fails.
+                // content is not checked, and the result is -1 if every attempt fails.
                 if (CallNamedPipe(pipename, inBuffer, inBufferSize, buffer, (uint)buffer.Length, out bytesRead, 1000))
                 {   // read message success
                     break;
@@ -67,7 +67,7 @@ namespace TPPenUT
                 }
             }
 
-            return 0;
+            return (k < 10) ? 0 : -1;
         }
 
         public static int UTchange(byte code)

@@ -83,7 +83,8 @@ namespace TPPenUT
             // Cleared first so unassigned slots are sent as empty strings in the final pass below.
             for (UInt32 i = 0; i < 4; i++) m_strDeviceInstance[i] = "";
 
-            for (UInt32 i = 0; i < m_iDisplayNum; )
+            // A cancel while the thread sleeps ends the loop before another touch wait starts.
+            for (UInt32 i = 0; i < m_iDisplayNum && !m_bCancel; )
             {
                 // Copies the loop index so the UI lambda sees this iteration's value.
                 UInt32 x = i;
