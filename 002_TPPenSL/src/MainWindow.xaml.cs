@@ -74,7 +74,7 @@ namespace TPPenSL
         /// </summary>
         [DllImport("SHCore.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Unicode, PreserveSig = false)]
         public static extern void GetDpiForMonitor(IntPtr hmonitor, MonitorDpiType dpiType, ref uint dpiX, ref uint dpiY);
-        private delegate bool MonitorEnumDelegate(IntPtr hMonitor, IntPtr hdcMonitor, ref Rect lprcMonitor, IntPtr dwData);
+        private delegate bool MonitorEnumDelegate(IntPtr hMonitor, IntPtr hdcMonitor, ref Win32Rect lprcMonitor, IntPtr dwData);
 
         public enum MonitorDpiType
         {
@@ -345,6 +345,18 @@ namespace TPPenSL
             public Int32 X;
             public Int32 Y;
         };
+
+        /// <summary>
+        /// The native RECT that EnumDisplayMonitors hands to its callback: four integers.
+        /// </summary>
+        [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+        private struct Win32Rect
+        {
+            public Int32 Left;
+            public Int32 Top;
+            public Int32 Right;
+            public Int32 Bottom;
+        };
         #endregion
 
         public MainWindow()
@@ -365,7 +377,7 @@ namespace TPPenSL
         /// Records any DPI that differs from the seed in DPI2, and treats the monitor at left 0 as
         /// primary; returning true continues the enumeration.
         /// </summary>
-        bool MonitorEnum(IntPtr hMonitor, IntPtr hdcMonitor, ref System.Windows.Rect lprcMonitor, IntPtr dwData)
+        bool MonitorEnum(IntPtr hMonitor, IntPtr hdcMonitor, ref Win32Rect lprcMonitor, IntPtr dwData)
         {
             uint x = 1, y = 1;
 
@@ -376,7 +388,7 @@ namespace TPPenSL
             }
 
             // これらマルチモニター限定の動作で、プライマリディスプレイ位置がゼロでないことはあり得ないと思うに至ったので、hMonitorのマルチプレックスをスルー
-            if (lprcMonitor.Left == 0.0)
+            if (lprcMonitor.Left == 0)
             {
                 PrimaryDPI = x;
             }
