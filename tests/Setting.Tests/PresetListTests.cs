@@ -7,8 +7,11 @@ namespace Setting.Tests
     [Collection("Setting")]
     public class PresetListTests
     {
+        private readonly SettingFixture fixture;
+
         public PresetListTests(SettingFixture fixture)
         {
+            this.fixture = fixture;
         }
 
         [Fact]
@@ -50,8 +53,7 @@ namespace Setting.Tests
         [Fact]
         public void TestDrawIniNeedsAPointForTheThickness()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "testdraw-" + System.Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            string folder = Directory.CreateDirectory(Path.Combine(fixture.Home, "testdraw")).FullName;
             string current = Directory.GetCurrentDirectory();
             Directory.SetCurrentDirectory(folder);
             try
@@ -67,7 +69,6 @@ namespace Setting.Tests
             finally
             {
                 Directory.SetCurrentDirectory(current);
-                Directory.Delete(folder, true);
             }
         }
     }
