@@ -105,7 +105,7 @@ namespace TPPenSL
         /// Multiplier applied to the spotlight sizes, so circles are doubled when each display is
         /// wider than 1920 pixels.
         /// </summary>
-        private static int IsOevrFullHD = 1;    //!< 1-フルHD相当以下 2-フルHDより大きい
+        private static int SizeMultiplier = 1;    //!< 1-フルHD相当以下 2-フルHDより大きい
 
         #region たぶん、マルチモニターの情報を得る
         private static UInt32 PrimaryDPI = 0;
@@ -118,7 +118,7 @@ namespace TPPenSL
         /// Each Set wakes this loop once, and several Sets before it wakes collapse into one
         /// redraw; that is enough because it always reads the latest pos, size and trans.
         /// </summary>
-        void tread1()
+        void SpotlightLoop()
         {
             while (true)
             {
@@ -179,19 +179,19 @@ namespace TPPenSL
             }
             if (msg == WM_SPOTLIGHTSIZE)
             {
-                int size2 = wParam.ToInt32();
+                int sizeKind = wParam.ToInt32();
                 // 2 means small, 1 means middle, and any other value means large.
-                if (size2 == 2)
+                if (sizeKind == 2)
                 {
-                    size = SIZE_SMALL * IsOevrFullHD;
+                    size = SIZE_SMALL * SizeMultiplier;
                 }
-                else if (size2 == 1)
+                else if (sizeKind == 1)
                 {
-                    size = SIZE_MIDDLE * IsOevrFullHD;
+                    size = SIZE_MIDDLE * SizeMultiplier;
                 }
                 else
                 {
-                    size = SIZE_LARGE * IsOevrFullHD;
+                    size = SIZE_LARGE * SizeMultiplier;
                 }
 
                 // Middle on a display wider than 1920 at 1.5 scale gives 96 * 2 / 1.5 = 128.
@@ -234,7 +234,7 @@ namespace TPPenSL
             ReleaseDC(IntPtr.Zero, dc);
 
             // At 120 DPI, MyPer is 1.25.
-            MyPer = (1d * x) / 96d;
+            MyPer = x / 96d;
             double left = 0;
             int virtualScreenWidth, virtualScreenHeight;
             int numDisplays = 1;
@@ -251,14 +251,14 @@ namespace TPPenSL
                         left = screen.Bounds.X;
                     }
                 }
-                left = (1d * left) / MyPer;
+                left = left / MyPer;
 
                 // 仮想デスクトップ全体の幅
                 this.Width = System.Windows.SystemParameters.VirtualScreenWidth;
                 // 仮想デスクトップ全体の高さ
                 this.Height = System.Windows.SystemParameters.VirtualScreenHeight;
                 // 仮想デスクトップの最左上端(-の値が入る事もある)
-                this.Left = 1d * left;
+                this.Left = left;
 
                 // 仮想デスクトップの最大化サイズ
                 virtualScreenWidth = GetSystemMetrics(SM_CXVIRTUALSCREEN);
@@ -273,19 +273,19 @@ namespace TPPenSL
                 // マルチウィンドウでなければ、プライマリディスプレイ側のDPIで管理する
                 if (PrimaryDPI != 0)
                 {
-                    MyPer = 1d * PrimaryDPI / 96d; // SystemParameters.PrimaryScreenWidthの値で良いらしい。
+                    MyPer = PrimaryDPI / 96d; // SystemParameters.PrimaryScreenWidthの値で良いらしい。
                 }
 
                 this.Left = 0;
                 if (MyPer != 1)
                 {
-                    this.Width = (1d * virtualScreenWidth) / MyPer;
-                    this.Height = (1d * virtualScreenHeight) / MyPer;
+                    this.Width = virtualScreenWidth / MyPer;
+                    this.Height = virtualScreenHeight / MyPer;
                 }
                 else
                 {
-                    this.Width = (1d * virtualScreenWidth);
-                    this.Height = (1d * virtualScreenHeight);
+                    this.Width = virtualScreenWidth;
+                    this.Height = virtualScreenHeight;
                 }
             }
 
@@ -294,7 +294,7 @@ namespace TPPenSL
             // 1920.
             if ((virtualScreenWidth / numDisplays) > 1920)
             {
-                IsOevrFullHD = 2;
+                SizeMultiplier = 2;
             }
         }
 
@@ -316,8 +316,8 @@ namespace TPPenSL
             // 本処理
             // マウスの位置制御プロセス
 
-            Thread th1 = new Thread(tread1);
-            th1.Start();
+            Thread spotlightThread = new Thread(SpotlightLoop);
+            spotlightThread.Start();
 
             // 相手からのメッセージ待ち受けプロセス
             HwndSource source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
@@ -400,19 +400,19 @@ namespace TPPenSL
             if (System.Windows.Forms.Screen.AllScreens.Length < 2) { return true; }
 
             // 各ディスプレイのサイズがすべて同じか
-            int wi = 0;
+            int prevWidth = 0;
             foreach (var screen in System.Windows.Forms.Screen.AllScreens)
             {
                 var width = screen.Bounds.Width;
                 var height = screen.Bounds.Height;
 
                 // Only widths are compared.
-                if (wi != 0 && wi != width)
+                if (prevWidth != 0 && prevWidth != width)
                 {
                     return false;
                 }
 
-                wi = width;
+                prevWidth = width;
             }
 
             // Windowsのバージョン取得 (DPI判定用)
