@@ -47,7 +47,7 @@ namespace TPPenUT
 
 		//実行ファイルのあるフォルダ
 		//アイコンやiniファイルの格納フォルダ
-		public static string MyExecureFolder = "";
+		public static string MyExecuteFolder = "";
 
 		/// <summary>
 		/// Common file folder path
@@ -69,7 +69,7 @@ namespace TPPenUT
 		public static uint[] BatteryThreshold = new uint[] {0, 30, 56};
 		public static int ButtonClickReflection = 100;
 
-		public static int MySystyemStatus = 0;
+		public static int MySystemStatus = 0;
 
 		public static bool bDeclare = false;
 
@@ -119,7 +119,7 @@ namespace TPPenUT
 		}
 
 		//ボタン押しかえる処理
-		public static void ButtonDelayZZ()
+		public static void ButtonClickDelay()
 		{
 			// Sleep blocks the UI thread for the ini "Button/click" time, default 100 ms.
 			Thread.Sleep(ButtonClickReflection);
@@ -339,23 +339,23 @@ namespace TPPenUT
 						myParams.PenParamList[i].QueryPenSW.sw3 = myParams.PenParamList[i].EditPenSW.sw3 = (int)penSWSettings[2];
 						myParams.PenParamList[i].QueryPenSW.sw4 = myParams.PenParamList[i].EditPenSW.sw4 = (int)penSWSettings[3];
 					}
-					byte pot = 0;
+					byte eraserBits = 0;
 					if (myParams.PenParamList[i].QueryPenSW.sw1 == 10)
 					{
 						// One byte per pen slot: sw1 maps to bit 1 (0x02), sw2 to bit 3 (0x08),
 						// sw3 to bit 4 (0x10). For example, sw1 and sw3 set to 10 give 0x12. sw4
 						// is not mapped.
-						pot |= (1 << (int)1);
+						eraserBits |= (1 << (int)1);
 					}
 					if (myParams.PenParamList[i].QueryPenSW.sw2 == 10)
 					{
-						pot |= (1 << (int)3);
+						eraserBits |= (1 << (int)3);
 					}
 					if (myParams.PenParamList[i].QueryPenSW.sw3 == 10)
 					{
-						pot |= (1 << (int)4);
+						eraserBits |= (1 << (int)4);
 					}
-					EBTN[i] = pot;
+					EBTN[i] = eraserBits;
 				}
 			}
             return TPPenCtrlAPI.PenIODllSetEraserButton(8, EBTN);
@@ -449,7 +449,7 @@ namespace TPPenUT
                         if (ret == 1)
                         {
 							// Eraser switches are only queried when the dongle is up.
-							if ((MySystyemStatus & DongleExist) != 0)
+							if ((MySystemStatus & DongleExist) != 0)
 							{
 								SetEraserSwToPANEL();			//消しゴムスイッチを使う
 							}
@@ -634,9 +634,9 @@ namespace TPPenUT
             {
             }
             SystemEvents.SessionSwitch += new SessionSwitchEventHandler(SystemEvents_SessionSwitch);
-			MyExecureFolder = Path.GetDirectoryName(System.Environment.GetCommandLineArgs()[0]);		//実行ファイルのあるフォルダを返す
+			MyExecuteFolder = Path.GetDirectoryName(System.Environment.GetCommandLineArgs()[0]);		//実行ファイルのあるフォルダを返す
 
-			MyImageFolder = MyExecureFolder;
+			MyImageFolder = MyExecuteFolder;
 			// A DWORD AllUser of 0 selects a per-user folder under AppData. Any other value, a bad
 			// type or a failed folder creation falls back to the all-user folder.
 			RegistryKey rk = Registry.LocalMachine.OpenSubKey("SOFTWARE\\SHARP\\Touch pen Management Tool");
@@ -676,12 +676,12 @@ namespace TPPenUT
 
 			iniUpdate = File.GetLastWriteTime(MyDocumentFolder + MyIniFileName);
 
-			string Csulturename = MyExecureFolder + "\\Culture.ini";
-			if (File.Exists(Csulturename) == true)
+			string cultureFileName = MyExecuteFolder + "\\Culture.ini";
+			if (File.Exists(cultureFileName) == true)
 			{
 				try
 				{
-					var tmpCulture = new MyCulture(Csulturename);
+					var tmpCulture = new MyCulture(cultureFileName);
 					string cult = tmpCulture["CULTURE", "CULTURE"];
 					// An unknown culture name throws and is caught, and the default UI culture
 					// stays.
@@ -695,10 +695,10 @@ namespace TPPenUT
 			notifyIcon = new NotifyIconWrapper();
 			notifyIcon.notifyIcon1.Icon = TPPenUT.Properties.Resources.D_OFF_P_OFF;
 
-			UTPath = MyExecureFolder + "\\TPPenUI.exe";
+			UTPath = MyExecuteFolder + "\\TPPenUI.exe";
 			Process.Start(UTPath);
 
-			SettingPath = MyExecureFolder + "\\Setting.exe";
+			SettingPath = MyExecuteFolder + "\\Setting.exe";
 
 			//とりあえずペンを接続されていない状態にしておく
 			//ペンを最大8本扱う
@@ -753,7 +753,7 @@ namespace TPPenUT
 				}
 				else
 				{
-					MySystyemStatus |= DongleExist;
+					MySystemStatus |= DongleExist;
 				}
 			}
 
@@ -793,7 +793,7 @@ namespace TPPenUT
 			}
 			else
 			{
-				MySystyemStatus |= PanelExist;
+				MySystemStatus |= PanelExist;
 			}
 			
 			SelectIcon();
@@ -834,7 +834,7 @@ namespace TPPenUT
         {
             // The status is the sum of the DongleExist (1) and PanelExist (2) flags. The default
             // covers 3.
-            switch(MySystyemStatus)
+            switch(MySystemStatus)
 			{
 				case 0:
 		            notifyIcon.notifyIcon1.Icon = TPPenUT.Properties.Resources.D_OFF_P_OFF;
@@ -882,7 +882,7 @@ namespace TPPenUT
 			return true;
 		}
 
-		private void DebugOutState(int i, string zzz)
+		private void DebugOutState(int i, string message)
 		{
 		}
 
@@ -900,7 +900,7 @@ namespace TPPenUT
 				Shutdown();
 			}
             // Without a dongle, only pens still marked awake are cleared.
-            if ((MySystyemStatus & DongleExist) == 0)
+            if ((MySystemStatus & DongleExist) == 0)
             {
 				//出力は引っ込めておく
 				for (int i = 0; i < 8; i++)
@@ -1044,11 +1044,11 @@ namespace TPPenUT
 
 			aTimerCount = 0;
 
-            if ((MySystyemStatus & DongleExist) == 0)
+            if ((MySystemStatus & DongleExist) == 0)
             {
                 if (initIF() == true)
                 {
-					MySystyemStatus |= DongleExist;
+					MySystemStatus |= DongleExist;
 					SelectIcon();
 
 					//ドングルにスイッチを通知する
@@ -1070,7 +1070,7 @@ namespace TPPenUT
                         if (TPPenCtrlAPI.PenIODllSetDongleDriverStatus(0, 1) != 1)
                     {
                         ErrorExit();
-						MySystyemStatus &= ~DongleExist;
+						MySystemStatus &= ~DongleExist;
 						SelectIcon();
                     }
                     else
@@ -1083,7 +1083,7 @@ namespace TPPenUT
                     if (TPPenCtrlAPI.PenIODllSetDongleDriverStatus(1, 0) != 1)
                     {
                         ErrorExit();
-						MySystyemStatus &= ~DongleExist;
+						MySystemStatus &= ~DongleExist;
 						SelectIcon();
                     }
                 }
@@ -1092,12 +1092,12 @@ namespace TPPenUT
 			//タッチパネル状態チェック
 			if (CheckConnectTP() == false)
 			{
-				MySystyemStatus &= ~PanelExist;
+				MySystemStatus &= ~PanelExist;
 				SelectIcon();
 			}
 			else
 			{
-				MySystyemStatus |= PanelExist;
+				MySystemStatus |= PanelExist;
 				SelectIcon();
 			}
         }

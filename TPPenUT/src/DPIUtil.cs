@@ -58,42 +58,42 @@ namespace TPPenUT
             {
                 OperateLogicalChildren(Parent as DependencyObject, t =>
                 {
-                    Control uce = t as Control;
+                    Control control = t as Control;
                     // An exception on one element is swallowed. That element may stay partly
                     // scaled, and the walk still continues through the rest of the tree.
                     try
                     {
-                        if (uce != null)
+                        if (control != null)
                         {
                             // Auto-sized controls (NaN width) keep both width and height unscaled,
                             // even when a height is set.
-                            if (!double.IsNaN(uce.Width))
+                            if (!double.IsNaN(control.Width))
                             {
                                 // SettingMain is sized from a fixed 900 x 758 base rather than its
                                 // current size, so repeated calls give it the same result.
-                                if (uce.Name.Equals("SettingMain"))
+                                if (control.Name.Equals("SettingMain"))
                                 {
-                                    uce.Width = 900 / App.MyPer;
-                                    uce.Height = 758 / App.MyPer;
+                                    control.Width = 900 / App.MyPer;
+                                    control.Height = 758 / App.MyPer;
                                 }
                                 else
                                 {
-                                    uce.Width = uce.Width / App.MyPer;
-                                    uce.Height = uce.Height / App.MyPer;
+                                    control.Width = control.Width / App.MyPer;
+                                    control.Height = control.Height / App.MyPer;
                                 }
 
                                 // Only an exact TabItem gets this extra one-unit trim. GetType
                                 // equality, here and below, never matches derived types.
                                 if (t.GetType().Equals(typeof(TabItem)))
                                 {
-                                    uce.Width = uce.Width - 1;
+                                    control.Width = control.Width - 1;
                                 }
                             }
                             // A NaN left margin keeps the margin as it is and centres the control
                             // horizontally instead.
-                            if (!Double.IsNaN(uce.Margin.Left))
+                            if (!Double.IsNaN(control.Margin.Left))
                             {
-                                Thickness th = new Thickness(uce.Margin.Left / App.MyPer, uce.Margin.Top / App.MyPer, uce.Margin.Right / App.MyPer, uce.Margin.Bottom / App.MyPer);
+                                Thickness th = new Thickness(control.Margin.Left / App.MyPer, control.Margin.Top / App.MyPer, control.Margin.Right / App.MyPer, control.Margin.Bottom / App.MyPer);
 
                                 if (t.GetType().Equals(typeof(TabItem)))
                                 {
@@ -102,11 +102,11 @@ namespace TPPenUT
                                     th.Right = th.Bottom = th.Top = th.Left = 0;
                                 }
 
-                                uce.Margin = th;
+                                control.Margin = th;
                             }
                             else
                             {
-                                uce.HorizontalAlignment = HorizontalAlignment.Center;
+                                control.HorizontalAlignment = HorizontalAlignment.Center;
                             }
                             // Only these exact types get a scaled font; other controls keep their
                             // font size.
@@ -114,7 +114,7 @@ namespace TPPenUT
                                 || t.GetType().Equals(typeof(Label)) || t.GetType().Equals(typeof(TextBlock)) || t.GetType().Equals(typeof(CheckBox))
                                 || t.GetType().Equals(typeof(ComboBox)) || t.GetType().Equals(typeof(TextBox)))
                             {
-                                uce.FontSize = uce.FontSize / App.MyPer;
+                                control.FontSize = control.FontSize / App.MyPer;
                             }
                         }
                         else
@@ -137,13 +137,13 @@ namespace TPPenUT
 
                             if (t.GetType().Equals(typeof(Ellipse)))
                             {
-                                Ellipse enotti = t as Ellipse;
-                                if (enotti != null)
+                                Ellipse ellipse = t as Ellipse;
+                                if (ellipse != null)
                                 {
-                                    enotti.Width /= App.MyPer;
-                                    enotti.Height /= App.MyPer;
-                                    Thickness tr = new Thickness(enotti.Margin.Left / App.MyPer, enotti.Margin.Top / App.MyPer, enotti.Margin.Right / App.MyPer, enotti.Margin.Bottom / App.MyPer);
-                                    enotti.Margin = tr;
+                                    ellipse.Width /= App.MyPer;
+                                    ellipse.Height /= App.MyPer;
+                                    Thickness tr = new Thickness(ellipse.Margin.Left / App.MyPer, ellipse.Margin.Top / App.MyPer, ellipse.Margin.Right / App.MyPer, ellipse.Margin.Bottom / App.MyPer);
+                                    ellipse.Margin = tr;
                                 }
                             }
 

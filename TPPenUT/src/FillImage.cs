@@ -10,10 +10,10 @@ namespace TPPenUT
     static class FillImage
     {
         /// <summary>
-        /// form 5 loads the file at cuntompath; any other form indexes the two-element tables
+        /// form 5 loads the file at customPath; any other form indexes the two-element tables
         /// below, so only 0 or 1 is valid and other values throw IndexOutOfRangeException.
         /// </summary>
-        public static void GetPointImage(Image obj, int color, int form, string cuntompath, double Opacity)
+        public static void GetPointImage(Image obj, int color, int form, string customPath, double Opacity)
         {
             string[] l_sShapeAC = { "Shape A\\Color ", "Shape B\\Color " };
             string[] l_sShapeEF = { "\\SAC", "\\SBC" };
@@ -23,7 +23,7 @@ namespace TPPenUT
             l_aItemSource.BeginInit();
             if (form == 5)
             {
-                l_sPath = cuntompath;
+                l_sPath = customPath;
             }
             else
             {

@@ -187,10 +187,10 @@ namespace TPPenUT
                 p.MyNumber = NewButton;
                 PenButtons[NewButton] = p;
 
-                // Bit 0 of App.MySystyemStatus must be set for new pairing to be allowed.
+                // Bit 0 of App.MySystemStatus must be set for new pairing to be allowed.
                 // Otherwise the button is greyed out and disabled, and the timer rechecks it every
                 // second.
-                if ((App.MySystyemStatus & 0x1) == 0)
+                if ((App.MySystemStatus & 0x1) == 0)
                 {
                     //制限中
                     SolidColorBrush colorBrush = new SolidColorBrush(Color.FromArgb(255, 90, 90, 90));
@@ -694,13 +694,13 @@ namespace TPPenUT
             {
                 // Both values are big-endian 16-bit: threshold from bytes 3-4, saturation from
                 // bytes 13-14 (0x0D-0x0E). For example, 0x03 0x84 gives 900.
-                int sat = (int)myParams.PenParamList[SelectIndex].readPSI[3];
-                sat = sat << 8 | (int)myParams.PenParamList[SelectIndex].readPSI[4];
-                int film = (int)myParams.PenParamList[SelectIndex].readPSI[13];
-                film = film << 8 | (int)myParams.PenParamList[SelectIndex].readPSI[14];
+                int th = (int)myParams.PenParamList[SelectIndex].readPSI[3];
+                th = th << 8 | (int)myParams.PenParamList[SelectIndex].readPSI[4];
+                int sat = (int)myParams.PenParamList[SelectIndex].readPSI[13];
+                sat = sat << 8 | (int)myParams.PenParamList[SelectIndex].readPSI[14];
 
                 // true moves the grey live-pressure bar to span the pen's stored range.
-                AdjustPSIstate(sat, film, true);
+                AdjustPSIstate(th, sat, true);
 
                 AdjustPressValidState(myParams.PenParamList[SelectIndex].readPressure);
             }
@@ -1119,7 +1119,7 @@ namespace TPPenUT
         /// <summary>
         /// Once a second, updates each paired pen's button from the cached wake, voltage and RSSI
         /// values. A pen that is not awake shows the not-connected label. The tick also greys out
-        /// or re-enables the new-registration button as bit 0 of App.MySystyemStatus changes.
+        /// or re-enables the new-registration button as bit 0 of App.MySystemStatus changes.
         /// </summary>
         private void dispatcherTimer_Tick(object sender, EventArgs e)
         {
@@ -1163,7 +1163,7 @@ namespace TPPenUT
                 p = PenButtons[NewButton];
                 if (p.label2.Opacity == 1)
                 {
-                    if ((App.MySystyemStatus & 0x1) == 0)
+                    if ((App.MySystemStatus & 0x1) == 0)
                     {
                         if (p.IsEnabled)
                         {
@@ -1548,7 +1548,7 @@ namespace TPPenUT
         /// </summary>
         private void cancelBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             if (SelectIndex <= 8)
             {
                 myParams.PenParamList[SelectIndex].readPSI[0] = 0xFF;
@@ -1756,7 +1756,7 @@ namespace TPPenUT
         /// </summary>
         private void okBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             if (IsDataChanged())
             {
                 if (!applyToPen())
@@ -1771,7 +1771,7 @@ namespace TPPenUT
 
         private void applyBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             if (IsDataChanged())
             {
                 if (!applyToPen())
@@ -1943,7 +1943,7 @@ namespace TPPenUT
         /// </summary>
         private void RestoreSW_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             myParams.PenParamList[SelectIndex].EditPenSW.sw1 = 9;
             myParams.PenParamList[SelectIndex].EditPenSW.sw2 = 6;
             myParams.PenParamList[SelectIndex].EditPenSW.sw3 = 5;
@@ -1978,9 +1978,9 @@ namespace TPPenUT
                 }
 
 
-                Int32 devisor = (Int32)slider.Value;
-                myParams.PenParamList[SelectIndex].writePSI[0x03] = (Byte)((devisor >> 8) & 0xFF);
-                myParams.PenParamList[SelectIndex].writePSI[0x04] = (Byte)((devisor >> 0) & 0xFF);
+                Int32 threshold = (Int32)slider.Value;
+                myParams.PenParamList[SelectIndex].writePSI[0x03] = (Byte)((threshold >> 8) & 0xFF);
+                myParams.PenParamList[SelectIndex].writePSI[0x04] = (Byte)((threshold >> 0) & 0xFF);
 
                 if (myParams.PenParamList[SelectIndex].readPSI[0x03] != myParams.PenParamList[SelectIndex].writePSI[0x03] ||
                     myParams.PenParamList[SelectIndex].readPSI[0x04] != myParams.PenParamList[SelectIndex].writePSI[0x04])
@@ -2019,10 +2019,10 @@ namespace TPPenUT
                 slider2.Value = slider1.Value;
             }
 
-            Int32 devisor = (Int32)slider2.Value;
+            Int32 saturation = (Int32)slider2.Value;
 
-            myParams.PenParamList[SelectIndex].writePSI[0x0D] = (Byte)((devisor >> 8) & 0xFF);
-            myParams.PenParamList[SelectIndex].writePSI[0x0E] = (Byte)((devisor >> 0) & 0xFF);
+            myParams.PenParamList[SelectIndex].writePSI[0x0D] = (Byte)((saturation >> 8) & 0xFF);
+            myParams.PenParamList[SelectIndex].writePSI[0x0E] = (Byte)((saturation >> 0) & 0xFF);
 
             if (myParams.PenParamList[SelectIndex].readPSI[0x0D] != myParams.PenParamList[SelectIndex].writePSI[0x0D] ||
                 myParams.PenParamList[SelectIndex].readPSI[0x0E] != myParams.PenParamList[SelectIndex].writePSI[0x0E])
@@ -2098,7 +2098,7 @@ namespace TPPenUT
         /// </summary>
         private void TabRestoreSW_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             IniParam iniParam = new IniParam();
 
             iniParam.SetDefaultIniParam(SelectIndex);
@@ -2114,7 +2114,7 @@ namespace TPPenUT
         /// </summary>
         private void DetailSettings_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             PtDetails pd = new PtDetails();
             pd.Owner = this;
             pd.speed = speed;
@@ -2211,7 +2211,7 @@ namespace TPPenUT
         {
             Button bt = (Button)sender;
 
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             if ((int)bt.DataContext == 0)
             {
                 PairStartBtn_Click(sender, e);
@@ -2342,7 +2342,7 @@ namespace TPPenUT
         /// </summary>
         private void RestorePSI_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             myParams.PenParamList[SelectIndex].writePSI[0x00] = 0x08;
             myParams.PenParamList[SelectIndex].writePSI[0x01] = 0;
             myParams.PenParamList[SelectIndex].writePSI[0x02] = 0;
@@ -2414,15 +2414,15 @@ namespace TPPenUT
 
             int DpValue = (int)ProgressBar1.Value;
             int th = 0;
-            int sat = 0;
-            int sats = 0;
+            int newThreshold = 0;
+            int threshold = 0;
 
             //書込み値を更新
             myParams.PenParamList[SelectIndex].writePSI[0x0D] = myParams.PenParamList[SelectIndex].readPSI[0x0D];
             myParams.PenParamList[SelectIndex].writePSI[0x0E] = myParams.PenParamList[SelectIndex].readPSI[0x0E];
 
-            int sep = myParams.PenParamList[SelectIndex].writePSI[0x0D];
-            sep = sep << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x0E];
+            int saturation = myParams.PenParamList[SelectIndex].writePSI[0x0D];
+            saturation = saturation << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x0E];
 
             // With a reading of 0 the threshold stays 0. Otherwise, with a stored threshold of 50
             // and a reading of 200, the new threshold is 350, unless the saturation is lower.
@@ -2430,20 +2430,20 @@ namespace TPPenUT
             {
                 th = (int)myParams.PenParamList[SelectIndex].readPSI[0x03];
                 th = th << 8 | (int)myParams.PenParamList[SelectIndex].readPSI[0x04];
-                sat = th + DpValue + 100;
-                if (sat > sep)
+                newThreshold = th + DpValue + 100;
+                if (newThreshold > saturation)
                 {
-                    sat = sep;
+                    newThreshold = saturation;
                 }
             }
-            myParams.PenParamList[SelectIndex].writePSI[0x03] = (byte)(sat >> 8);
-            myParams.PenParamList[SelectIndex].writePSI[0x04] = (byte)(sat);
+            myParams.PenParamList[SelectIndex].writePSI[0x03] = (byte)(newThreshold >> 8);
+            myParams.PenParamList[SelectIndex].writePSI[0x04] = (byte)(newThreshold);
             // 0xFC makes SetPSI rebuild the intermediate points from the new threshold.
             myParams.PenParamList[SelectIndex].writePSI[0] = 0xFC;
 
-            sats = (int)myParams.PenParamList[SelectIndex].writePSI[0x03];
-            sats = sats << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x04];
-            AdjustPSIstate(sats, sep, false);
+            threshold = (int)myParams.PenParamList[SelectIndex].writePSI[0x03];
+            threshold = threshold << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x04];
+            AdjustPSIstate(threshold, saturation, false);
             // App.DoEvents lets the pending slider and marker updates render before the button is
             // re-enabled.
             App.DoEvents();

@@ -89,14 +89,14 @@ namespace TPPenUT
         public Menu()
         {
             // カレントスレッドのカルチャをiniファイルで指定されたものに変更
-            string culchurPath = App.MyExecureFolder + @"\Culture.ini";
+            string cultureFileName = App.MyExecuteFolder + @"\Culture.ini";
             // If the file is missing or unreadable, or it names an unknown culture (CultureInfo
             // throws), the thread keeps its current UI culture.
-            if (System.IO.File.Exists(culchurPath))
+            if (System.IO.File.Exists(cultureFileName))
             {
                 try
                 {
-                    MyCulture myCulture = new MyCulture(culchurPath);
+                    MyCulture myCulture = new MyCulture(cultureFileName);
                     string culName = myCulture["CULTURE", "CULTURE"];
                     System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(culName);
                 }
@@ -361,7 +361,7 @@ namespace TPPenUT
         private void MainMenu_Loaded(object sender, RoutedEventArgs e)
         {
             // パネルにLabel_Model1～Label_Model3に型番を表示する
-            if ((App.MySystyemStatus & (Byte)App.PanelExist) != 0)
+            if ((App.MySystemStatus & (Byte)App.PanelExist) != 0)
             {
                 string strPanModel   = "";
                 uint retLength;
@@ -419,7 +419,7 @@ namespace TPPenUT
             }
 
             // パネル無接続の場合
-            if ((App.MySystyemStatus & (Byte)App.PanelExist) == 0)
+            if ((App.MySystemStatus & (Byte)App.PanelExist) == 0)
             {
                 PanelButton.TextLabel.Content = TPPenUT.Properties.Resources.Menu_NotConnect;
                 MenuButtonDisabled(PanelButton);
@@ -455,7 +455,7 @@ namespace TPPenUT
             }
             
             // PCが接続されていない時はペンIDを無しに
-            if ((App.MySystyemStatus & (Byte)App.DongleExist) == 0)
+            if ((App.MySystemStatus & (Byte)App.DongleExist) == 0)
             {
 
                 // With no PC connection, every ID is cleared, so MenuPen becomes 0 and no pen rows
@@ -545,7 +545,7 @@ namespace TPPenUT
                 ButtonStack.Children.Add(btn);
                 btnHeightSum += btn.Height;               //ボタン列の合計高さ使う
                 // The New button is shown but disabled when the PC is not connected.
-                if ((App.MySystyemStatus & (Byte)App.DongleExist) == 0)
+                if ((App.MySystemStatus & (Byte)App.DongleExist) == 0)
                 {
                     MenuButtonDisabled(btn);
                 }
@@ -567,7 +567,7 @@ namespace TPPenUT
             btnHeightSum += ButtonStack.Margin.Top;
 
             //メニューの表示位置を決める
-            Point postion = GetMousePosition(); //マウスの位置
+            Point position = GetMousePosition(); //マウスの位置
             // Working-area width in WPF units. Example: 1920 px at MyDPI 1.5 gives 1280.
             double width = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width / App.MyDPI;
             
@@ -579,13 +579,13 @@ namespace TPPenUT
             
             // Keeps the right edge on screen: a cursor at X 1200 with width 300 on a 1280-wide
             // area gives Left = 980.
-            if (postion.X / App.MyDPI + MainMenu.Width > width)
+            if (position.X / App.MyDPI + MainMenu.Width > width)
             {
                 MainMenu.Left = width - MainMenu.Width;
             }
             else
             {
-                MainMenu.Left = postion.X / App.MyDPI;              //タップした位置のX軸に移動
+                MainMenu.Left = position.X / App.MyDPI;              //タップした位置のX軸に移動
             }
 
             btnHeightSum += ButtonStack.Margin.Bottom;

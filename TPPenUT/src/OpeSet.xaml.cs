@@ -37,7 +37,7 @@ namespace TPPenUT
 
         private void cancelBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
 
             // Rolls back what configBtn pushed without saving: tiling off when the last loaded or
             // saved state was off, else the saved setting with its display count.
@@ -107,7 +107,7 @@ namespace TPPenUT
 
         private void applyBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
 
             UpdateDisplaySetting();
 
@@ -141,7 +141,7 @@ namespace TPPenUT
 
         private void okBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
 
             // The setting is saved before the scale is recalculated and the window closes.
             UpdateDisplaySetting();
@@ -153,7 +153,7 @@ namespace TPPenUT
 
         private void configBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
 
             int numOfDisplay = connectnum.SelectedIndex;
             if (numOfDisplay < 0)

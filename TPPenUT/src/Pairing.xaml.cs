@@ -65,7 +65,7 @@ namespace TPPenUT
 
         private void button_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
  
             TPPenCtrlAPI.PenIODllCancelPairing();
             // The driver is told to cancel first; the flag then stops the retry loop once the

@@ -32,7 +32,7 @@ namespace TPPenUT
 
         private void cancelBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             Close();
         }
 
@@ -180,7 +180,7 @@ namespace TPPenUT
 
         private void ExBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
 
             OpeSet ope = new OpeSet();
             ope.MySize = MySize.Width;
@@ -241,14 +241,14 @@ namespace TPPenUT
 
         private void applyBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
 
             set_panel();
         }
 
         private void okBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
 
             set_panel();
             // set_panel shows its own error dialog, and the window closes either way.

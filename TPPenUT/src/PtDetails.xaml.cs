@@ -57,13 +57,13 @@ namespace TPPenUT
             // RenderSize is only measured once the window has loaded, so the line start is
             // computed here rather than in the constructor; it begins 20 past the label's right
             // edge.
-            TitleLineDetail.X1 = titele.Margin.Left + titele.RenderSize.Width + 20;
+            TitleLineDetail.X1 = TitleLabel.Margin.Left + TitleLabel.RenderSize.Width + 20;
             OtherLineDetail.X1 = TagOtherDetail.Margin.Left + TagOtherDetail.RenderSize.Width + 20;
         }
 
         private void okBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             // The public fields hold the new values only after OK; Cancel and Alt+F4 leave the
             // caller's values untouched, so the caller must read them after the window closes.
             speed = (int)slider1.Value;
@@ -76,7 +76,7 @@ namespace TPPenUT
 
         private void cancelBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             Close();
         }
 
@@ -100,7 +100,7 @@ namespace TPPenUT
 
         private void RestorePDetail_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             // Setting the sliders here changes only the screen; the fields change only when OK is
             // pressed.
             slider1.Value = 20;

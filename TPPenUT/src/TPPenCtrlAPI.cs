@@ -17,7 +17,7 @@ namespace TPPenUT
         /// The pause in milliseconds between retries of a failed native call. Three tries wait at
         /// most about 300 ms.
         /// </summary>
-        public const int RetryDeray = 100;
+        public const int RetryDelay = 100;
         public const int PEN_NUM_MAX = 10;
         public const int PKBDEMU_KEY_NAME = 10;
         public const int PTOUCH_PANEL_DEVICE_MAX = 10;
@@ -285,13 +285,13 @@ namespace TPPenUT
             try
             {
                 IntPtr ptrVolt = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(ushort)));
-                IntPtr ptrthreshould = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(ushort)));
+                IntPtr ptrThreshold = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(ushort)));
 
-                uint retVal = _shbp3_GetVoltage(iPenIndex, uiPenID, ptrVolt, ptrthreshould);
+                uint retVal = _shbp3_GetVoltage(iPenIndex, uiPenID, ptrVolt, ptrThreshold);
                 usVoltage = (ushort)Marshal.ReadInt16(ptrVolt);
-                usThreshold = (ushort)Marshal.ReadInt16(ptrthreshould);
+                usThreshold = (ushort)Marshal.ReadInt16(ptrThreshold);
                 Marshal.FreeCoTaskMem(ptrVolt);
-                Marshal.FreeCoTaskMem(ptrthreshould);
+                Marshal.FreeCoTaskMem(ptrThreshold);
                 return retVal;
             }
             catch (Exception e)
@@ -356,7 +356,7 @@ namespace TPPenUT
                 // hold, because no length is passed across.
                 fixed (uint* pPairingData = uiPairID)
                 {
-                    // The native call is tried at most three times, with a RetryDeray (100 ms)
+                    // The native call is tried at most three times, with a RetryDelay (100 ms)
                     // pause after each failed try, so a caller can wait up to about 300 ms. Only
                     // DLL_SUCCEEDED stops the loop early, and the value from the last try is what
                     // gets returned.
@@ -367,7 +367,7 @@ namespace TPPenUT
                         {
                             break;
                         }
-                        System.Threading.Thread.Sleep(RetryDeray);
+                        System.Threading.Thread.Sleep(RetryDelay);
                     }
                 }
                 return retVal;
@@ -413,7 +413,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 return retVal;
             }
@@ -440,7 +440,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 return retVal;
             }
@@ -467,7 +467,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 return retVal;
             }
@@ -497,7 +497,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 pbyType = (sbyte)Marshal.ReadByte(ptrType);
                 Marshal.FreeCoTaskMem(ptrType);
@@ -530,7 +530,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 return retVal;
             }
@@ -558,7 +558,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 if (DLL_SUCCEEDED == retVal)
                 {// flashon enable
@@ -571,7 +571,7 @@ namespace TPPenUT
                         {
                             break;
                         }
-                        System.Threading.Thread.Sleep(RetryDeray);
+                        System.Threading.Thread.Sleep(RetryDelay);
                     }
 
                     for (int index = 0; index < 3; index++)
@@ -583,7 +583,7 @@ namespace TPPenUT
                         {
                             break;
                         }
-                        System.Threading.Thread.Sleep(RetryDeray);
+                        System.Threading.Thread.Sleep(RetryDelay);
                     }
                 }
 
@@ -612,7 +612,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 return retVal;
             }
@@ -642,7 +642,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 // The copy runs even when every try failed, so pbySW always receives four bytes,
                 // whether or not they are meaningful.
@@ -675,7 +675,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 pcbySW.Free();
                 return retVal;
@@ -759,7 +759,7 @@ namespace TPPenUT
                         {
                             break;
                         }
-                        System.Threading.Thread.Sleep(RetryDeray);
+                        System.Threading.Thread.Sleep(RetryDelay);
                     }
                 }
                 return retVal;
@@ -789,7 +789,7 @@ namespace TPPenUT
                     {
                         break;
                     }
-                    System.Threading.Thread.Sleep(RetryDeray);
+                    System.Threading.Thread.Sleep(RetryDelay);
                 }
                 id = (uint)(int)(IntPtr)Marshal.ReadIntPtr(ptrId);
                 Marshal.FreeCoTaskMem(ptrId);
@@ -821,7 +821,7 @@ namespace TPPenUT
                         {
                             break;
                         }
-                        System.Threading.Thread.Sleep(RetryDeray);
+                        System.Threading.Thread.Sleep(RetryDelay);
                     }
                 }
                 return retVal;
@@ -852,7 +852,7 @@ namespace TPPenUT
                         {
                             break;
                         }
-                        System.Threading.Thread.Sleep(RetryDeray);
+                        System.Threading.Thread.Sleep(RetryDelay);
                     }
                 }
                 return retVal;

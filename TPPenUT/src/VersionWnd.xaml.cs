@@ -25,7 +25,7 @@ namespace TPPenUT
         }
         private void okBtn_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             Close();
         }
 

@@ -51,13 +51,13 @@ namespace TPPenUT
         private void button1_Click(object sender, RoutedEventArgs e)
         {
             // Closes without setting result, so it stays 0.
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             Close();
         }
 
         private void button2_Click(object sender, RoutedEventArgs e)
         {
-            App.ButtonDelayZZ();
+            App.ButtonClickDelay();
             result = -1;
             Close();
         }
