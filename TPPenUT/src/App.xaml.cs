@@ -60,7 +60,7 @@ namespace TPPenUT
 		public const int DongleExist = 0x0001;
 		public const int PanelExist = 0x0002;
 		public static InputMode MyPanelInputMode;
-		public static int myType = (int)-1;
+		public static int myType = -1;
 		public static uint NumTP = 0;
 		public static LocalSettings LocalSetting = new LocalSettings();
 
@@ -199,11 +199,11 @@ namespace TPPenUT
          	string inifile = MyDocumentFolder + MyIniFileName;
            	// Only the first 8 pairing entries are used. A zero ID marks an empty slot, and every
            	// other loop skips it.
-           	for (int i = 0; i < 8; i++)					//8本ペン対応
+           	for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)					//8本ペン対応
            	{
 				if (pPairingList[i] == 0)
 				{
-					myParams.PenParamList[i].ID = (int)0;
+					myParams.PenParamList[i].ID = 0;
 					continue;
 				}
                	else
@@ -225,22 +225,22 @@ namespace TPPenUT
 					}
 
 					//現在の設定（リアルタイムの問い合わせ結果）の値
-					Array.Clear(myParams.PenParamList[i].readPSI, 0, 33);
-					Array.Clear(myParams.PenParamList[i].writePSI, 0, 33);
-					myParams.PenParamList[i].readPSI[0] = (byte)0xff;
-					myParams.PenParamList[i].writePSI[0] = (byte)0xff;
+					Array.Clear(myParams.PenParamList[i].readPSI, 0, PenParam.PSIsize);
+					Array.Clear(myParams.PenParamList[i].writePSI, 0, PenParam.PSIsize);
+					myParams.PenParamList[i].readPSI[0] = 0xff;
+					myParams.PenParamList[i].writePSI[0] = 0xff;
 
-					byte[] penSWSettings = new byte[] { (byte)0, (byte)0, (byte)0, (byte)0 };
+					byte[] penSWSettings = new byte[] { 0, 0, 0, 0 };
 
 					//ペンスイッチ情報の初期化
-					myParams.PenParamList[i].QueryPenSW.sw1 = myParams.PenParamList[i].QueryPenSW.sw2 = myParams.PenParamList[i].QueryPenSW.sw3 = myParams.PenParamList[i].QueryPenSW.sw4 = (int)-1;
+					myParams.PenParamList[i].QueryPenSW.sw1 = myParams.PenParamList[i].QueryPenSW.sw2 = myParams.PenParamList[i].QueryPenSW.sw3 = myParams.PenParamList[i].QueryPenSW.sw4 = -1;
 
 					if (TPPenCtrlAPI.PenIODllGetPenSW(-1, (UInt32)(myParams.PenParamList[i].ID), ref penSWSettings, 1) == 1)
 					{
-						myParams.PenParamList[i].QueryPenSW.sw1 = myParams.PenParamList[i].EditPenSW.sw1 = (int)penSWSettings[0];
-						myParams.PenParamList[i].QueryPenSW.sw2 = myParams.PenParamList[i].EditPenSW.sw2 = (int)penSWSettings[1];
-						myParams.PenParamList[i].QueryPenSW.sw3 = myParams.PenParamList[i].EditPenSW.sw3 = (int)penSWSettings[2];
-						myParams.PenParamList[i].QueryPenSW.sw4 = myParams.PenParamList[i].EditPenSW.sw4 = (int)penSWSettings[3];
+						myParams.PenParamList[i].QueryPenSW.sw1 = myParams.PenParamList[i].EditPenSW.sw1 = penSWSettings[0];
+						myParams.PenParamList[i].QueryPenSW.sw2 = myParams.PenParamList[i].EditPenSW.sw2 = penSWSettings[1];
+						myParams.PenParamList[i].QueryPenSW.sw3 = myParams.PenParamList[i].EditPenSW.sw3 = penSWSettings[2];
+						myParams.PenParamList[i].QueryPenSW.sw4 = myParams.PenParamList[i].EditPenSW.sw4 = penSWSettings[3];
 					}
 
 					myParams.PenParamList[i].Version = "";
@@ -264,7 +264,7 @@ namespace TPPenUT
 			BatteryThreshold[2] = (UInt32)IniFileHelper.GetIniInt(inifile, "Battery", "BatteryThreshold3", 51);
 
 			//ドライバにiniファイルの値を渡す
-			TPPenCtrlAPI.PenIODllSetBatterySetting(BaseVolt, BatteryThreshold, (uint)3);
+			TPPenCtrlAPI.PenIODllSetBatterySetting(BaseVolt, BatteryThreshold, 3);
 
             return true;
         }
@@ -323,21 +323,21 @@ namespace TPPenUT
         public static uint SetEraserSwToPANEL()
 		{
             // Empty slots keep 0, so the array always holds 8 entries in slot order.
-            byte[] EBTN = new byte[8];
+            byte[] EBTN = new byte[PointerParams.ST_MAX_PEN];
             Array.Clear(EBTN, 0, EBTN.Length);
-			for (int i = 0; i < 8; i++)
+			for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
 			{
 				if (myParams.PenParamList[i].ID != 0)
 				{
 					//まずクエリ
 					//パネルが動いてないと消しゴム情報がわからない
-					byte[] penSWSettings = new byte[] { (byte)0, (byte)0, (byte)0, (byte)0 };
+					byte[] penSWSettings = new byte[] { 0, 0, 0, 0 };
 					if (TPPenCtrlAPI.PenIODllGetPenSW(-1, (UInt32)myParams.PenParamList[i].ID, ref penSWSettings, 1) == 1)
 					{
-						myParams.PenParamList[i].QueryPenSW.sw1 = myParams.PenParamList[i].EditPenSW.sw1 = (int)penSWSettings[0];
-						myParams.PenParamList[i].QueryPenSW.sw2 = myParams.PenParamList[i].EditPenSW.sw2 = (int)penSWSettings[1];
-						myParams.PenParamList[i].QueryPenSW.sw3 = myParams.PenParamList[i].EditPenSW.sw3 = (int)penSWSettings[2];
-						myParams.PenParamList[i].QueryPenSW.sw4 = myParams.PenParamList[i].EditPenSW.sw4 = (int)penSWSettings[3];
+						myParams.PenParamList[i].QueryPenSW.sw1 = myParams.PenParamList[i].EditPenSW.sw1 = penSWSettings[0];
+						myParams.PenParamList[i].QueryPenSW.sw2 = myParams.PenParamList[i].EditPenSW.sw2 = penSWSettings[1];
+						myParams.PenParamList[i].QueryPenSW.sw3 = myParams.PenParamList[i].EditPenSW.sw3 = penSWSettings[2];
+						myParams.PenParamList[i].QueryPenSW.sw4 = myParams.PenParamList[i].EditPenSW.sw4 = penSWSettings[3];
 					}
 					byte eraserBits = 0;
 					if (myParams.PenParamList[i].QueryPenSW.sw1 == 10)
@@ -345,20 +345,20 @@ namespace TPPenUT
 						// One byte per pen slot: sw1 maps to bit 1 (0x02), sw2 to bit 3 (0x08),
 						// sw3 to bit 4 (0x10). For example, sw1 and sw3 set to 10 give 0x12. sw4
 						// is not mapped.
-						eraserBits |= (1 << (int)1);
+						eraserBits |= (1 << 1);
 					}
 					if (myParams.PenParamList[i].QueryPenSW.sw2 == 10)
 					{
-						eraserBits |= (1 << (int)3);
+						eraserBits |= (1 << 3);
 					}
 					if (myParams.PenParamList[i].QueryPenSW.sw3 == 10)
 					{
-						eraserBits |= (1 << (int)4);
+						eraserBits |= (1 << 4);
 					}
 					EBTN[i] = eraserBits;
 				}
 			}
-            return TPPenCtrlAPI.PenIODllSetEraserButton(8, EBTN);
+            return TPPenCtrlAPI.PenIODllSetEraserButton(PointerParams.ST_MAX_PEN, EBTN);
         }
 
 		//MIXモードかチェックする
@@ -396,7 +396,7 @@ namespace TPPenUT
 		public static uint SetEraserByType(byte bStatus, byte bEraser)
 		{
 			UInt32 ret = 0;
-			int type = (int)-1;
+			int type = -1;
 			// When the panel setting tool holds its mutex and the type is not 7, nothing is sent
 			// and 1 is returned, so CheckConnectTP does not fail.
 			if (myType != 7)		//パネルではないときでも
@@ -410,7 +410,7 @@ namespace TPPenUT
 			{
 				if (IsMix() == true)
 				{
-					type = (int)-2;	//MIXモード
+					type = -2;	//MIXモード
 				}
 			}
 			// The port is closed whenever it was opened, even if the status or eraser call fails.
@@ -535,7 +535,7 @@ namespace TPPenUT
 				}
 				else
 				{
-					myType = (int)(-1);
+					myType = -1;
 				}
 			}
 			//今回の数を記録しておく
@@ -546,7 +546,7 @@ namespace TPPenUT
 			if (File.Exists(".\\usenewfunction.ut") == true)
 			{
 				// This is set after configuration, so it only affects later SetEraserByType calls.
-				myType = (int)7;
+				myType = 7;
 			}
 
             //タッチパネルが接続されてなかったらアウトー
@@ -702,8 +702,8 @@ namespace TPPenUT
 
 			//とりあえずペンを接続されていない状態にしておく
 			//ペンを最大8本扱う
-			myParams.PenParamList = new PenParam[8];
-			for (int i = 0; i < 8; i++)
+			myParams.PenParamList = new PenParam[PointerParams.ST_MAX_PEN];
+			for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
 			{
 				myParams.PenParamList[i] = new PenParam();
 				myParams.PenParamList[i].ID = 0;
@@ -903,7 +903,7 @@ namespace TPPenUT
             if ((MySystemStatus & DongleExist) == 0)
             {
 				//出力は引っ込めておく
-				for (int i = 0; i < 8; i++)
+				for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
 				{
 					if (myParams.PenParamList[i].ID != 0 && myParams.PenParamList[i].bWake != 0)
 					{
@@ -916,7 +916,7 @@ namespace TPPenUT
             }
 			else
 			{
-				for (int i = 0; i < 8; i++)
+				for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
 				{
 					if (myParams.PenParamList[i].ID != 0)
 					{
@@ -1130,7 +1130,7 @@ namespace TPPenUT
 				{
 					// This runs only when the panel setting tool is not running, so its settings
 					// are left untouched.
-					SetEraserByType(2, (byte)0);				//全部素直にしぼっておく
+					SetEraserByType(2, 0);				//全部素直にしぼっておく
 				}
 				//タッチダウンをしないようにする
 				TPPenCtrlAPI.PenIODllSTOP();

@@ -13,14 +13,14 @@ namespace TPPenUT
         /// <summary>
         /// This is static, so all dialogs share one count, and each new dialog restarts it at zero.
         /// </summary>
-        private static int iCount = (int)0;
+        private static int iCount = 0;
 
         [DllImport("USER32.dll")]
         private static extern void SetCursorPos(int X, int Y);
 
         public AutoDialog()
         {
-            iCount = (int)0;
+            iCount = 0;
             this.InitializeComponent();
         }
         /// <summary>

@@ -114,10 +114,8 @@ namespace TPPenUT
                     break;
             }
 
-            Rectangle l_aRect = obj;
-            System.Windows.Media.Brush sol = l_aSolidBrush;
             // Fill and Stroke share one brush, so the swatch has no visible border.
-            l_aRect.Fill = (System.Windows.Media.Brush)(l_aRect.Stroke = sol);
+            obj.Fill = obj.Stroke = l_aSolidBrush;
         }
     }
 }

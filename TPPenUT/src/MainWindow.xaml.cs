@@ -70,9 +70,9 @@ namespace TPPenUT
 
             // For a slot that is itself empty, the result is the button that the next occupied
             // slot would use.
-            if (index < 8)
+            if (index < PointerParams.ST_MAX_PEN)
             {
-                for (i = ii = 0; i < 8; i++)
+                for (i = ii = 0; i < PointerParams.ST_MAX_PEN; i++)
                 {
                     if (i == index)
                     {
@@ -108,14 +108,14 @@ namespace TPPenUT
             SelectPen = Index2Pen(SelectIndex);
 
 
-            PenButtons = new MainPenButton[8];
+            PenButtons = new MainPenButton[PointerParams.ST_MAX_PEN];
             bool skip = true;
             MainPenButton p;
 
             int i;
             NewButton = 0;
 
-            for (i = 0; i < 8; i++)
+            for (i = 0; i < PointerParams.ST_MAX_PEN; i++)
             {
                 // A free slot only records that a new-registration button is needed. It does not
                 // get a button of its own.
@@ -675,7 +675,7 @@ namespace TPPenUT
                     myParams.PenParamList[SelectIndex].writePressure = myParams.PenParamList[SelectIndex].readPressure;
                 }
 
-                if (TPPenCtrlAPI.PenIODllGETPEN(-1, (uint)myParams.PenParamList[SelectIndex].ID, 2, myParams.PenParamList[SelectIndex].readPSI, 33) == TPPenCtrlAPI.DLL_SUCCEEDED)
+                if (TPPenCtrlAPI.PenIODllGETPEN(-1, (uint)myParams.PenParamList[SelectIndex].ID, 2, myParams.PenParamList[SelectIndex].readPSI, PenParam.PSIsize) == TPPenCtrlAPI.DLL_SUCCEEDED)
                 {
                     if (myParams.PenParamList[SelectIndex].readPSI[0] != 0x08)
                     {
@@ -685,7 +685,7 @@ namespace TPPenUT
                     {
                         // The edit copy starts equal to what was read, so a slider that has not
                         // moved leaves its bytes identical to readPSI.
-                        Array.Copy(myParams.PenParamList[SelectIndex].readPSI, myParams.PenParamList[SelectIndex].writePSI, 33);
+                        Array.Copy(myParams.PenParamList[SelectIndex].readPSI, myParams.PenParamList[SelectIndex].writePSI, PenParam.PSIsize);
                     }
                 }
             }
@@ -694,10 +694,10 @@ namespace TPPenUT
             {
                 // Both values are big-endian 16-bit: threshold from bytes 3-4, saturation from
                 // bytes 13-14 (0x0D-0x0E). For example, 0x03 0x84 gives 900.
-                int th = (int)myParams.PenParamList[SelectIndex].readPSI[3];
-                th = th << 8 | (int)myParams.PenParamList[SelectIndex].readPSI[4];
-                int sat = (int)myParams.PenParamList[SelectIndex].readPSI[13];
-                sat = sat << 8 | (int)myParams.PenParamList[SelectIndex].readPSI[14];
+                int th = myParams.PenParamList[SelectIndex].readPSI[3];
+                th = th << 8 | myParams.PenParamList[SelectIndex].readPSI[4];
+                int sat = myParams.PenParamList[SelectIndex].readPSI[13];
+                sat = sat << 8 | myParams.PenParamList[SelectIndex].readPSI[14];
 
                 // true moves the grey live-pressure bar to span the pen's stored range.
                 AdjustPSIstate(th, sat, true);
@@ -1127,7 +1127,7 @@ namespace TPPenUT
             sbyte RSSI = 0;
             byte voltage = 0;
             MainPenButton p;
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
             {
                 if (myParams.PenParamList[i].ID != 0)
                 {
@@ -1158,7 +1158,7 @@ namespace TPPenUT
                     }
                 }
             }
-            if (0 <= NewButton && NewButton < 8)
+            if (0 <= NewButton && NewButton < PointerParams.ST_MAX_PEN)
             {
                 p = PenButtons[NewButton];
                 if (p.label2.Opacity == 1)
@@ -1454,7 +1454,7 @@ namespace TPPenUT
 
             // Every paired pen's section is rewritten, each under the pen ID as six hex digits,
             // for example 0x00A1B2.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
             {
                 if (0 != myParams.PenParamList[i].ID)
                 {
@@ -1858,7 +1858,7 @@ namespace TPPenUT
             Button bt = (Button)sender;
 
             uint PenIndex = 0;
-            for (; PenIndex < 8; PenIndex++)
+            for (; PenIndex < PointerParams.ST_MAX_PEN; PenIndex++)
             {
                 if (myParams.PenParamList[(int)PenIndex].ID == 0)
                 {
@@ -2381,10 +2381,10 @@ namespace TPPenUT
 
             // With these defaults the threshold (bytes 3-4) is 0 and the saturation (bytes
             // 0x0D-0x0E) is 0x0384 = 900.
-            int th = (int)myParams.PenParamList[SelectIndex].writePSI[0x03];
-            th = th << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x04];
-            int sat = (int)myParams.PenParamList[SelectIndex].writePSI[0x0D];
-            sat = sat << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x0E];
+            int th = myParams.PenParamList[SelectIndex].writePSI[0x03];
+            th = th << 8 | myParams.PenParamList[SelectIndex].writePSI[0x04];
+            int sat = myParams.PenParamList[SelectIndex].writePSI[0x0D];
+            sat = sat << 8 | myParams.PenParamList[SelectIndex].writePSI[0x0E];
 
             // false keeps the grey live bar where the pen's stored values put it; only the markers
             // move to the defaults.
@@ -2422,14 +2422,14 @@ namespace TPPenUT
             myParams.PenParamList[SelectIndex].writePSI[0x0E] = myParams.PenParamList[SelectIndex].readPSI[0x0E];
 
             int saturation = myParams.PenParamList[SelectIndex].writePSI[0x0D];
-            saturation = saturation << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x0E];
+            saturation = saturation << 8 | myParams.PenParamList[SelectIndex].writePSI[0x0E];
 
             // With a reading of 0 the threshold stays 0. Otherwise, with a stored threshold of 50
             // and a reading of 200, the new threshold is 350, unless the saturation is lower.
             if (DpValue > 0)
             {
-                th = (int)myParams.PenParamList[SelectIndex].readPSI[0x03];
-                th = th << 8 | (int)myParams.PenParamList[SelectIndex].readPSI[0x04];
+                th = myParams.PenParamList[SelectIndex].readPSI[0x03];
+                th = th << 8 | myParams.PenParamList[SelectIndex].readPSI[0x04];
                 newThreshold = th + DpValue + 100;
                 if (newThreshold > saturation)
                 {
@@ -2441,8 +2441,8 @@ namespace TPPenUT
             // 0xFC makes SetPSI rebuild the intermediate points from the new threshold.
             myParams.PenParamList[SelectIndex].writePSI[0] = 0xFC;
 
-            threshold = (int)myParams.PenParamList[SelectIndex].writePSI[0x03];
-            threshold = threshold << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x04];
+            threshold = myParams.PenParamList[SelectIndex].writePSI[0x03];
+            threshold = threshold << 8 | myParams.PenParamList[SelectIndex].writePSI[0x04];
             AdjustPSIstate(threshold, saturation, false);
             // App.DoEvents lets the pending slider and marker updates render before the button is
             // re-enabled.
@@ -2459,9 +2459,9 @@ namespace TPPenUT
         private bool SetPSI()
         {
             int th = myParams.PenParamList[SelectIndex].writePSI[0x03];
-            th = th << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x04];
+            th = th << 8 | myParams.PenParamList[SelectIndex].writePSI[0x04];
             int sat = myParams.PenParamList[SelectIndex].writePSI[0x0D];
-            sat = sat << 8 | (int)myParams.PenParamList[SelectIndex].writePSI[0x0E];
+            sat = sat << 8 | myParams.PenParamList[SelectIndex].writePSI[0x0E];
             int fill = sat - th;
 
             AdjustPSIstate(th, sat, true);
@@ -2523,7 +2523,7 @@ namespace TPPenUT
             {
                 return false;
             }
-            if (TPPenCtrlAPI.PenIODllSETPEN(-1, (uint)myParams.PenParamList[SelectIndex].ID, 2, myParams.PenParamList[SelectIndex].writePSI, 33) != TPPenCtrlAPI.DLL_SUCCEEDED)
+            if (TPPenCtrlAPI.PenIODllSETPEN(-1, (uint)myParams.PenParamList[SelectIndex].ID, 2, myParams.PenParamList[SelectIndex].writePSI, PenParam.PSIsize) != TPPenCtrlAPI.DLL_SUCCEEDED)
             {
                 return false;
             }
@@ -2533,7 +2533,7 @@ namespace TPPenUT
             // afterwards, which also makes displayPSITab re-read from the pen next time.
             myParams.PenParamList[SelectIndex].readPSI[0] = 0xFF;
             myParams.PenParamList[SelectIndex].writePSI[0] = 0xFF;
-            Array.Copy(myParams.PenParamList[SelectIndex].writePSI, myParams.PenParamList[SelectIndex].readPSI, 33);
+            Array.Copy(myParams.PenParamList[SelectIndex].writePSI, myParams.PenParamList[SelectIndex].readPSI, PenParam.PSIsize);
             myParams.PenParamList[SelectIndex].readPressure = myParams.PenParamList[SelectIndex].writePressure;
 
             return true;

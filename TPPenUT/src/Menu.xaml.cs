@@ -262,7 +262,7 @@ namespace TPPenUT
             _UImutex.Close();
 
             // スイッチの無限動作防止のためSW情報クリア
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
             {
                 if (myParams.PenParamList[i].QueryPenSW.sw1 != -1)
                 {
@@ -460,14 +460,14 @@ namespace TPPenUT
 
                 // With no PC connection, every ID is cleared, so MenuPen becomes 0 and no pen rows
                 // are shown.
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
                 {
                     myParams.PenParamList[i].ID = 0;
                 }
             }
 
             // 登録ペンの数を正確に把握する
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
             {
                 if (0 != myParams.PenParamList[i].ID)
                 {
@@ -477,13 +477,13 @@ namespace TPPenUT
             }
 
             //ペンボタンをSWの上に追加
-            PenButtons = new MenuPenButton[8];
+            PenButtons = new MenuPenButton[PointerParams.ST_MAX_PEN];
             double btnHeightSum = 0 ;
             // Becomes false if an empty slot appears before the last registered pen is placed;
             // this also makes the New button appear.
             Boolean bAdd8Pen = true;
             int penIndex = 0;
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < PointerParams.ST_MAX_PEN; i++)
             {
                 // Stops once every registered pen has a row, so later empty slots do not clear
                 // bAdd8Pen.
@@ -535,7 +535,7 @@ namespace TPPenUT
             displayState();
 
             //クライアント数が８未満の場合は空ボタンを用意
-            if (bAdd8Pen == false || (MenuPen < 8))
+            if (bAdd8Pen == false || (MenuPen < PointerParams.ST_MAX_PEN))
             {
                 MenuButton btn = new MenuButton();
                 btn.Name        = "NewButton";
