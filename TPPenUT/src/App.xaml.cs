@@ -575,9 +575,7 @@ namespace TPPenUT
 			ReleaseDC(IntPtr.Zero, hdc);
 
 			// Only the horizontal value is used. 144 DPI gives 144 / 96 = 1.5, and 96 DPI gives 1.
-			double result = 1.00 * dpiX / 96.0;
-
-			return	result;
+			return dpiX / 96.0;
 		}
 
 		protected override void OnStartup(StartupEventArgs e)
