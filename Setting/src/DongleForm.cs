@@ -96,7 +96,7 @@ namespace Setting {
             uint[] dwPairID = new uint[10];
 
             // ペアリング先削除
-            PenIODllAPI.DetetePairing(true, 0);
+            PenIODllAPI.DeletePairing(true, 0);
 
             // 削除が完了するまで待つ
             System.Threading.Thread.Sleep(200);
@@ -158,13 +158,13 @@ namespace Setting {
 		/// <param name="e"></param>
 		private void buttonFirmwareUpdate_Click_1(object sender, EventArgs e) {
 			//送信機更新
-			FirmwareUpdateForm dlgFirmWareUpdaete = new FirmwareUpdateForm();
-			dlgFirmWareUpdaete.FormClosed += (s, ea) => {
+			FirmwareUpdateForm dlgFirmwareUpdate = new FirmwareUpdateForm();
+			dlgFirmwareUpdate.FormClosed += (s, ea) => {
 				this.Enabled = true;
 			};
 			// Disabled while the modeless update form is open; FormClosed enables it again.
 			this.Enabled = false;
-			dlgFirmWareUpdaete.Show(this);
+			dlgFirmwareUpdate.Show(this);
 		}
 
 		/// <summary>

@@ -41,7 +41,7 @@ namespace Setting
         private Label label0;
         private Label label100;
         private ProgressBar progressBar1;
-        private Label labelTouchReciever;
+        private Label labelTouchReceiver;
         private Label labelStateInfo;
         private FolderBrowserDialog folderBrowserDialog1;
         private System.Windows.Forms.Timer timerProgressbar;
@@ -68,18 +68,18 @@ namespace Setting
         /// <param name="e"></param>
         private void FirmwareUpdateForm_Load(object sender, EventArgs e)
         {
-            labelTouchReciever.Text = Properties.Resources.FIRM_UPDATE;
+            labelTouchReceiver.Text = Properties.Resources.FIRM_UPDATE;
 
             // updateNum 1 selects the pen path; any other value is handled as the receiver.
             if (ChNum.updateNum == 1)
             {
-                string PenIDtemp = Properties.Resources.TOUCHPEN + PenID.ToString();
+                string penName = Properties.Resources.TOUCHPEN + PenID.ToString();
                 // FIRM_UPDATE must hold a {0} placeholder for the pen or receiver name.
-                labelTouchReciever.Text = string.Format(labelTouchReciever.Text, PenIDtemp);
+                labelTouchReceiver.Text = string.Format(labelTouchReceiver.Text, penName);
             }
             else
             {
-                labelTouchReciever.Text = string.Format(labelTouchReciever.Text, Properties.Resources.PENADAPTER);
+                labelTouchReceiver.Text = string.Format(labelTouchReceiver.Text, Properties.Resources.PENADAPTER);
             }
         }
 
@@ -446,7 +446,7 @@ namespace Setting
             this.label0 = new System.Windows.Forms.Label();
             this.label100 = new System.Windows.Forms.Label();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
-            this.labelTouchReciever = new System.Windows.Forms.Label();
+            this.labelTouchReceiver = new System.Windows.Forms.Label();
             this.labelStateInfo = new System.Windows.Forms.Label();
             this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
             this.timerProgressbar = new System.Windows.Forms.Timer(this.components);
@@ -515,10 +515,10 @@ namespace Setting
             this.progressBar1.Name = "progressBar1";
             this.progressBar1.Click += new System.EventHandler(this.progressBar1_Click);
             // 
-            // labelTouchReciever
+            // labelTouchReceiver
             // 
-            resources.ApplyResources(this.labelTouchReciever, "labelTouchReciever");
-            this.labelTouchReciever.Name = "labelTouchReciever";
+            resources.ApplyResources(this.labelTouchReceiver, "labelTouchReceiver");
+            this.labelTouchReceiver.Name = "labelTouchReceiver";
             // 
             // labelStateInfo
             // 
@@ -578,7 +578,7 @@ namespace Setting
             this.Controls.Add(this.button1);
             this.Controls.Add(labelState);
             this.Controls.Add(this.labelStateInfo);
-            this.Controls.Add(this.labelTouchReciever);
+            this.Controls.Add(this.labelTouchReceiver);
             this.Controls.Add(this.progressBar1);
             this.Controls.Add(this.label100);
             this.Controls.Add(this.label0);

@@ -80,7 +80,7 @@ namespace Setting
         /// <summary>
         /// 指定セクションを削除
         /// </summary>
-        public void SeleteSection(string section)
+        public void SelectSection(string section)
         {
             // A null key deletes the whole section.
             WritePrivateProfileString(section, null, null, IniFilePath);

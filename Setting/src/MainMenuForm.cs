@@ -63,11 +63,11 @@ namespace Setting
 			// This instance is never shown. It only supplies the width shared by every row and
 			// entry, and is disposed once read.
 			PenMenuForm formPenMenu = new PenMenuForm();
-			int itempSize = formPenMenu.Size.Width;
+			int menuWidth = formPenMenu.Size.Width;
 			formPenMenu.Dispose();
 			
 			//メインメニューのサイズを選択したペンリストに合わせて変更する
-			this.ClientSize = new System.Drawing.Size(itempSize, 128 + 50 * iPens);
+			this.ClientSize = new System.Drawing.Size(menuWidth, 128 + 50 * iPens);
 
 			//ペンメニュー追加
 			int iMenuPen = 0;
@@ -108,13 +108,13 @@ namespace Setting
 			int iWorkingYPoint = 50 * iPens + SelectMenuHeight;
 			int iVersionInfoYPoint = 50 * iPens + SelectMenuHeight * 2;
 			int iCloseYPoint = 50 * iPens + SelectMenuHeight * 3;
-			labelTouchPenSetting.Size = new Size(itempSize, SelectMenuHeight);
+			labelTouchPenSetting.Size = new Size(menuWidth, SelectMenuHeight);
 			labelTouchPenSetting.Location = new System.Drawing.Point(iLabelXPoint, iTouchPenYPoint);
-			labelWorkingSetting.Size = new Size(itempSize, SelectMenuHeight);
+			labelWorkingSetting.Size = new Size(menuWidth, SelectMenuHeight);
 			labelWorkingSetting.Location = new System.Drawing.Point(iLabelXPoint, iWorkingYPoint);
-			labelVersionInfo.Size = new Size(itempSize, SelectMenuHeight);
+			labelVersionInfo.Size = new Size(menuWidth, SelectMenuHeight);
 			labelVersionInfo.Location = new System.Drawing.Point(iLabelXPoint, iVersionInfoYPoint);
-			labelClose.Size = new Size(itempSize, SelectMenuHeight);
+			labelClose.Size = new Size(menuWidth, SelectMenuHeight);
 			labelClose.Location = new System.Drawing.Point(iLabelXPoint, iCloseYPoint);
 
 			Rectangle rectangle = new Rectangle(new Point(Control.MousePosition.X, Control.MousePosition.Y), this.Size);

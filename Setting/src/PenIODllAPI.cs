@@ -116,7 +116,7 @@ namespace Setting
             public Byte Left;
             public Byte Right;
             public Byte Swing;
-            public Byte DoubeTap;
+            public Byte DoubleTap;
         }
 
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -154,7 +154,7 @@ namespace Setting
         {
             public sbyte StandbyGSenser;
             public sbyte ThresholdGSenser;
-            public sbyte StandbySwich;
+            public sbyte StandbySwitch;
         }
 
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -167,7 +167,7 @@ namespace Setting
         public struct ADC_PARAM_ST
         {
             public Int16 PressADCPeriod;
-            public sbyte AverageNumver;
+            public sbyte AverageNumber;
         }
 
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -375,7 +375,7 @@ namespace Setting
         public const int DLL_ERROR_COM_WAIT = 23;
         public const int DLL_ERROR_COM_UNKNOWN = 30;
         public const int DLL_ERROR_PARAMETER = 40;
-        public const int DLL_ERROR_SHERED_MEMORY = 41;
+        public const int DLL_ERROR_SHARED_MEMORY = 41;
         public const int DLL_ERROR_COMMAND_BUSY = 42;
         public const int DLL_ERROR_MEMORY = 43;
         public const int DLL_ERROR_EXCEPTION = 999;
@@ -807,7 +807,7 @@ namespace Setting
         ///            '1'===上記＜戻り値＞が'1'の場合以外は、エラーです
         ///            '※ＤＬＬタイムアウトのエラーには、上記戻り値が格納されます
         [DllImportAttribute("TchPenDll.dll", EntryPoint = "DetetePairing", CallingConvention = CallingConvention.Cdecl)]
-        private static extern UInt32 _DetetePairing(UInt32 DongleID, bool bAll, UInt32 PenID);
+        private static extern UInt32 _DeletePairing(UInt32 DongleID, bool bAll, UInt32 PenID);
 
         /// <summary>
         /// 新規ペアリングを行う（動作モードをペアリング設定状態にする）
@@ -1454,13 +1454,13 @@ namespace Setting
         private static extern unsafe void _SetPenNum(UInt32* PenNum);
 
         [DllImportAttribute("TchPenDll.dll", EntryPoint = "FirmUpdate", CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe UInt32 _FirmUpdate(UInt32 Kind, char* FileNeme);
+        private static extern unsafe UInt32 _FirmUpdate(UInt32 Kind, char* FileName);
 
         [DllImportAttribute("TchPenDll.dll", EntryPoint = "FirmUpdateProgress", CallingConvention = CallingConvention.Cdecl)]
         private static extern unsafe UInt32 _FirmUpdateProgress(UInt32* Progress);
 
         [DllImportAttribute("TchPenDll.dll", EntryPoint = "FirmUpdateStart", CallingConvention = CallingConvention.Cdecl)]
-        private static extern unsafe UInt32 _FirmUpdateStart(UInt32 Kind, char* FileNeme, UInt32 PenID);
+        private static extern unsafe UInt32 _FirmUpdateStart(UInt32 Kind, char* FileName, UInt32 PenID);
 
         [DllImportAttribute("TchPenDll.dll", EntryPoint = "FirmUpdateContinue", CallingConvention = CallingConvention.Cdecl)]
         private static extern UInt32 _FirmUpdateContinue(UInt32 Kind);
@@ -2695,14 +2695,14 @@ namespace Setting
         /// <summary>
         /// ペアリング情報削除
         /// </summary>
-        public static UInt32 DetetePairing(bool bAll, int PenID)
+        public static UInt32 DeletePairing(bool bAll, int PenID)
         {
             try
             {
                 // Unlike the per-pen wrappers, this passes PenID to the library as given and does
                 // not map it through m_dwPairID. Callers must pass the pen's own ID here, not a
                 // slot number.
-                UInt32 ret = _DetetePairing(Program.DongleData.DongleID, bAll, (UInt32)PenID);
+                UInt32 ret = _DeletePairing(Program.DongleData.DongleID, bAll, (UInt32)PenID);
                 return ret;
             }
             catch (Exception ex)
@@ -2719,7 +2719,7 @@ namespace Setting
         {
             try
             {
-                // As in DetetePairing, PenID goes to the library unchanged rather than being
+                // As in DeletePairing, PenID goes to the library unchanged rather than being
                 // looked up in m_dwPairID.
                 UInt32 ret = _SetPairingMode(Program.DongleData.DongleID, bEnable, PenID);
                 return ret;

@@ -175,7 +175,7 @@ namespace Setting
                     IniFile ini = new IniFile(fileName);
                     // The preset's section is deleted from the file at once, but the PRESET name
                     // list is not; the caller must follow with WritePresetList.
-                    ini.SeleteSection(name);
+                    ini.SelectSection(name);
 
                     List.Remove(pdi);
                     // Leaving the loop right after List.Remove is required, because continuing a
@@ -370,7 +370,7 @@ namespace Setting
                 LastSection = "PRESET";
                 // The PRESET section is rebuilt from scratch, numbering the names in their current
                 // sorted order. Per-preset sections are left as they are.
-                iniFile.SeleteSection(LastSection);
+                iniFile.SelectSection(LastSection);
 
                 //プリセット数を書込む
                 iniFile[LastSection, "PRESET_NUMBER"] = List.Count.ToString();
@@ -419,7 +419,7 @@ namespace Setting
                 // The section is removed first so keys from an earlier, longer table do not
                 // linger. Saving 4 points over 8 would otherwise leave TBL_P5 to TBL_P8 behind.
                 LastSection = name;
-                iniFile.SeleteSection(LastSection);
+                iniFile.SelectSection(LastSection);
 
                 //プリセットデータを格納
                 PresetList.PresetDataInfo PresetData = Program.PresetList[name];

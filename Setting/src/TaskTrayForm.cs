@@ -125,9 +125,9 @@ namespace Setting
                 Hashtable hashtable = new Hashtable();
                 hashtable.Add("portName", "SHARPTouchPen" + Environment.UserDomainName + Environment.UserName);
                 string sid = "S-1-5-32-545";
-                string text = new SecurityIdentifier(sid).Translate(typeof(NTAccount)).ToString();
-                text = text.Replace("BUILTIN\\", "");
-                hashtable.Add("authorizedGroup", text);
+                string groupName = new SecurityIdentifier(sid).Translate(typeof(NTAccount)).ToString();
+                groupName = groupName.Replace("BUILTIN\\", "");
+                hashtable.Add("authorizedGroup", groupName);
                 IpcServerChannel chnl = new IpcServerChannel(hashtable, null);
                 ChannelServices.RegisterChannel(chnl, ensureSecurity: Environment.OSVersion.Platform == PlatformID.Win32NT);
                 RemoteMsg = new RemoteMessage();
@@ -366,8 +366,8 @@ namespace Setting
         private void GetDongleInfo()
         {
             uint dongleID = 0u;
-            uint num = PenIODllAPI.GetDongleID(ref dongleID);
-            if (1 != num)
+            uint ret = PenIODllAPI.GetDongleID(ref dongleID);
+            if (1 != ret)
             {
                 MessageBox.Show(Resources.ERR_DONGLE_ID, Resources.TITLE_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
@@ -375,26 +375,26 @@ namespace Setting
             Program.DongleData.DongleID = dongleID;
             ServiceModeList.ServiceModeData serviceModeData = Program.ServiceModeList[1];
             string comPortName = "";
-            num = PenIODllAPI.GetComPortName(ref comPortName);
-            if (1 == num)
+            ret = PenIODllAPI.GetComPortName(ref comPortName);
+            if (1 == ret)
             {
                 serviceModeData.ComPort = comPortName;
             }
             byte dongleChannel = 0;
-            num = PenIODllAPI.GetDongleCH(ref dongleChannel);
-            if (1 == num)
+            ret = PenIODllAPI.GetDongleCH(ref dongleChannel);
+            if (1 == ret)
             {
                 serviceModeData.Channel = dongleChannel;
             }
             byte[] dongleVersion = new byte[4];
-            num = PenIODllAPI.GetDongleVersion(dongleVersion);
-            if (1 == num)
+            ret = PenIODllAPI.GetDongleVersion(dongleVersion);
+            if (1 == ret)
             {
                 Program.DongleData.Version = dongleVersion;
             }
             byte[] dongleMacAddress = new byte[8];
-            num = PenIODllAPI.GetDongleMacAddress(dongleMacAddress);
-            if (1 == num)
+            ret = PenIODllAPI.GetDongleMacAddress(dongleMacAddress);
+            if (1 == ret)
             {
                 Program.DongleData.MacAddress = dongleMacAddress;
             }
@@ -403,35 +403,35 @@ namespace Setting
         private uint MyGetDongleInfo()
         {
             uint dongleID = 0u;
-            uint num = PenIODllAPI.GetDongleID(ref dongleID);
-            if (1 != num)
+            uint ret = PenIODllAPI.GetDongleID(ref dongleID);
+            if (1 != ret)
             {
                 return 1u;
             }
             Program.DongleData.DongleID = dongleID;
             ServiceModeList.ServiceModeData serviceModeData = Program.ServiceModeList[1];
-            num = PenIODllAPI.SetPairingMode(bEnable: false, 0);
+            ret = PenIODllAPI.SetPairingMode(bEnable: false, 0);
             string comPortName = "";
-            num = PenIODllAPI.GetComPortName(ref comPortName);
-            if (1 == num)
+            ret = PenIODllAPI.GetComPortName(ref comPortName);
+            if (1 == ret)
             {
                 serviceModeData.ComPort = comPortName;
             }
             byte dongleChannel = 0;
-            num = PenIODllAPI.GetDongleCH(ref dongleChannel);
-            if (1 == num)
+            ret = PenIODllAPI.GetDongleCH(ref dongleChannel);
+            if (1 == ret)
             {
                 serviceModeData.Channel = dongleChannel;
             }
             byte[] dongleVersion = new byte[4];
-            num = PenIODllAPI.GetDongleVersion(dongleVersion);
-            if (1 == num)
+            ret = PenIODllAPI.GetDongleVersion(dongleVersion);
+            if (1 == ret)
             {
                 Program.DongleData.Version = dongleVersion;
             }
             byte[] dongleMacAddress = new byte[8];
-            num = PenIODllAPI.GetDongleMacAddress(dongleMacAddress);
-            if (1 == num)
+            ret = PenIODllAPI.GetDongleMacAddress(dongleMacAddress);
+            if (1 == ret)
             {
                 Program.DongleData.MacAddress = dongleMacAddress;
             }
@@ -441,8 +441,8 @@ namespace Setting
         private uint MyCheckDongle()
         {
             uint dongleID = 0u;
-            uint num = PenIODllAPI.GetDongleID(ref dongleID);
-            if (1 != num)
+            uint ret = PenIODllAPI.GetDongleID(ref dongleID);
+            if (1 != ret)
             {
                 return 1u;
             }
@@ -455,9 +455,9 @@ namespace Setting
             {
                 return;
             }
-            uint[] array = new uint[10];
-            uint num = PenIODllAPI.GetPairingList(Program.DongleData.DongleID, ref Program.DongleData.m_dwPairNum, array);
-            if (1 != num)
+            uint[] pairIDs = new uint[10];
+            uint ret = PenIODllAPI.GetPairingList(Program.DongleData.DongleID, ref Program.DongleData.m_dwPairNum, pairIDs);
+            if (1 != ret)
             {
                 for (int i = 1; i <= 10; i++)
                 {
@@ -472,7 +472,7 @@ namespace Setting
             }
             for (int j = 0; j < 10; j++)
             {
-                Program.DongleData.m_dwPairID[j] = array[j];
+                Program.DongleData.m_dwPairID[j] = pairIDs[j];
                 if (Program.DongleData.m_dwPairID[j] != 0)
                 {
                     Program.LocalPenSettingList[j].PenID = Program.DongleData.m_dwPairID[j];
@@ -501,7 +501,7 @@ namespace Setting
         /// </summary>
         public static void SetEraserButtons()
         {
-            byte[] array2 = new byte[10];
+            byte[] eraserButtons = new byte[10];
             for (int l = 0; l < 10; l++)
             {
                 PenIODllAPI.SW_CONFIG_ST pSwConfig = default(PenIODllAPI.SW_CONFIG_ST);
@@ -513,80 +513,80 @@ namespace Setting
                 }
                 if (Program.TouchPenList[l + 1].DetailInfo.S1 == FunctionSwitch.Eraser)
                 {
-                    array2[l] |= 2;
+                    eraserButtons[l] |= 2;
                 }
                 if (Program.TouchPenList[l + 1].DetailInfo.S3 == FunctionSwitch.Eraser)
                 {
-                    array2[l] |= 8;
+                    eraserButtons[l] |= 8;
                 }
                 if (Program.TouchPenList[l + 1].DetailInfo.S4 == FunctionSwitch.Eraser)
                 {
-                    array2[l] |= 0x10;
+                    eraserButtons[l] |= 0x10;
                 }
             }
-            PenIODllAPI.SetEraserButton(10, array2);
+            PenIODllAPI.SetEraserButton(10, eraserButtons);
         }
 
         private void UpdatePenStatus()
         {
             for (int i = 0; i < 10; i++)
             {
-                int num = i + 1;
+                int penNo = i + 1;
                 ushort pVoltage = 0;
                 ushort threshold = 0;
                 sbyte pRSSI = 0;
-                if (!Program.TouchPenList[num].Enable)
+                if (!Program.TouchPenList[penNo].Enable)
                 {
                     continue;
                 }
-                uint num2 = PenIODllAPI.GetVoltage(num, ref pVoltage, ref threshold);
-                if (1 == num2)
+                uint ret = PenIODllAPI.GetVoltage(penNo, ref pVoltage, ref threshold);
+                if (1 == ret)
                 {
-                    ServiceModeList.ServiceModeData serviceModeData = Program.ServiceModeList[num];
-                    Program.TouchPenList[num].BatteryVolt = (decimal)(int)pVoltage / 100m;
-                    decimal num3 = Program.ServiceModeList[num].BaseVolt - Program.ServiceModeList[num].ThresholdVolt;
-                    decimal num4 = Program.TouchPenList[num].BatteryVolt - Program.ServiceModeList[num].ThresholdVolt;
-                    if (num4 < 0m)
+                    ServiceModeList.ServiceModeData serviceModeData = Program.ServiceModeList[penNo];
+                    Program.TouchPenList[penNo].BatteryVolt = (decimal)(int)pVoltage / 100m;
+                    decimal voltRange = Program.ServiceModeList[penNo].BaseVolt - Program.ServiceModeList[penNo].ThresholdVolt;
+                    decimal voltAboveThreshold = Program.TouchPenList[penNo].BatteryVolt - Program.ServiceModeList[penNo].ThresholdVolt;
+                    if (voltAboveThreshold < 0m)
                     {
-                        num4 = 0m;
+                        voltAboveThreshold = 0m;
                     }
-                    if (num3 <= 0m)
+                    if (voltRange <= 0m)
                     {
-                        Program.TouchPenList[num].Battery = 0;
+                        Program.TouchPenList[penNo].Battery = 0;
                     }
                     else
                     {
-                        Program.TouchPenList[num].Battery = (int)(num4 / num3 * 100m);
+                        Program.TouchPenList[penNo].Battery = (int)(voltAboveThreshold / voltRange * 100m);
                     }
-                    if (Program.TouchPenList[num].Battery > 100)
+                    if (Program.TouchPenList[penNo].Battery > 100)
                     {
-                        Program.TouchPenList[num].Battery = 100;
+                        Program.TouchPenList[penNo].Battery = 100;
                     }
                 }
-                num2 = PenIODllAPI.GetRSSI(num, ref pRSSI);
-                if (1 == num2)
+                ret = PenIODllAPI.GetRSSI(penNo, ref pRSSI);
+                if (1 == ret)
                 {
-                    Program.TouchPenList[num].RssiRaw = pRSSI;
+                    Program.TouchPenList[penNo].RssiRaw = pRSSI;
                     if (-128 == pRSSI)
                     {
-                        Program.TouchPenList[num].Rssi = 0;
+                        Program.TouchPenList[penNo].Rssi = 0;
                     }
                     else if (-127 <= pRSSI && pRSSI <= Settings.Default.RSSIBorder1)
                     {
-                        Program.TouchPenList[num].Rssi = 1;
+                        Program.TouchPenList[penNo].Rssi = 1;
                     }
                     else if (Settings.Default.RSSIBorder1 < pRSSI && pRSSI <= Settings.Default.RSSIBorder2)
                     {
-                        Program.TouchPenList[num].Rssi = 2;
+                        Program.TouchPenList[penNo].Rssi = 2;
                     }
                     else if (Settings.Default.RSSIBorder2 < pRSSI && pRSSI <= 127)
                     {
-                        Program.TouchPenList[num].Rssi = 3;
+                        Program.TouchPenList[penNo].Rssi = 3;
                     }
                 }
                 else
                 {
-                    Program.TouchPenList[num].Rssi = 0;
+                    Program.TouchPenList[penNo].Rssi = 0;
                 }
             }
         }
@@ -886,28 +886,28 @@ namespace Setting
 
         private void timerBalloon_Tick(object sender, EventArgs e)
         {
-            bool flag = false;
-            string text = "";
+            bool lowBattery = false;
+            string message = "";
             for (int i = 1; i <= 10; i++)
             {
                 TouchPenList.TouchPenInfo touchPenInfo = Program.TouchPenList[i];
                 ServiceModeList.ServiceModeData serviceModeData = Program.ServiceModeList[i];
                 if (touchPenInfo.Enable && touchPenInfo.BatteryVolt > 0.01m && touchPenInfo.BatteryVolt < serviceModeData.ThresholdVolt)
                 {
-                    flag = true;
-                    if (text.Length != 0)
+                    lowBattery = true;
+                    if (message.Length != 0)
                     {
-                        text += "\n";
+                        message += "\n";
                     }
-                    text += string.Format(Resources.MSG_LOW_BAT_1, i);
+                    message += string.Format(Resources.MSG_LOW_BAT_1, i);
                 }
             }
-            if (flag && text.Length != 0)
+            if (lowBattery && message.Length != 0)
             {
-                text += "\n";
-                text += Resources.MSG_LOW_BAT_2;
+                message += "\n";
+                message += Resources.MSG_LOW_BAT_2;
                 notifyIconTaskTray.BalloonTipTitle = Resources.MSG_LOW_BAT_INFO;
-                notifyIconTaskTray.BalloonTipText = text;
+                notifyIconTaskTray.BalloonTipText = message;
                 notifyIconTaskTray.BalloonTipIcon = ToolTipIcon.Info;
                 notifyIconTaskTray.ShowBalloonTip(30000);
             }
@@ -926,9 +926,9 @@ namespace Setting
         {
             try
             {
-                PenIODllAPI.DISP_INFO[] array = new PenIODllAPI.DISP_INFO[4];
-                int num = 4;
-                uint num2 = PenIODllAPI.SetDisplayInfo((uint)num);
+                PenIODllAPI.DISP_INFO[] dispInfo = new PenIODllAPI.DISP_INFO[4];
+                int displayNum = 4;
+                uint ret = PenIODllAPI.SetDisplayInfo((uint)displayNum);
             }
             catch
             {
@@ -986,23 +986,23 @@ namespace Setting
 
         private void ShowLowBattery()
         {
-            bool flag = false;
-            string text = string.Empty;
-            string text2 = string.Empty;
+            bool lowBattery = false;
+            string message = string.Empty;
+            string penNumbers = string.Empty;
             try
             {
                 for (int i = 1; i <= 10; i++)
                 {
                     if (CheckLowBattery(i))
                     {
-                        flag = true;
-                        if (string.IsNullOrEmpty(text2))
+                        lowBattery = true;
+                        if (string.IsNullOrEmpty(penNumbers))
                         {
-                            text2 = i.ToString();
+                            penNumbers = i.ToString();
                         }
                         else
                         {
-                            text2 = text2 + "," + i.ToString();
+                            penNumbers = penNumbers + "," + i.ToString();
                         }
                     }
                 }
@@ -1014,16 +1014,16 @@ namespace Setting
                         return;
                     }
                 }
-                if (flag)
+                if (lowBattery)
                 {
                     ForceShowLowBattery = false;
                     if (Thread.CurrentThread.CurrentUICulture.ToString().Contains("ja") || Thread.CurrentThread.CurrentUICulture.ToString().Contains("zh-CN"))
                     {
-                        text = Resources.MSG_LOW_BAT_A + Environment.NewLine + "(" + Resources.TOUCHPEN + text2 + ")" + Environment.NewLine + Resources.MSG_LOW_BAT_2;
+                        message = Resources.MSG_LOW_BAT_A + Environment.NewLine + "(" + Resources.TOUCHPEN + penNumbers + ")" + Environment.NewLine + Resources.MSG_LOW_BAT_2;
                     }
                     else
                     {
-                        text = Resources.MSG_LOW_BAT_A + Environment.NewLine + "(" + Resources.TOUCHPEN + " " + text2 + ")" + Environment.NewLine + Resources.MSG_LOW_BAT_2;
+                        message = Resources.MSG_LOW_BAT_A + Environment.NewLine + "(" + Resources.TOUCHPEN + " " + penNumbers + ")" + Environment.NewLine + Resources.MSG_LOW_BAT_2;
                     }
                     if (Program.AppSaveDirFlag)
                     {
@@ -1031,7 +1031,7 @@ namespace Setting
                         MessageParam.eIcon icon = MessageParam.eIcon.INFORMATION;
                         for (int j = 0; j < 3; j++)
                         {
-                            ToastMessage.eReqToastResult eReqToastResult = ToastMessage.RequestLauncherToastMessage(text, icon, showsec);
+                            ToastMessage.eReqToastResult eReqToastResult = ToastMessage.RequestLauncherToastMessage(message, icon, showsec);
                             if (eReqToastResult != ToastMessage.eReqToastResult.TOAST_RETRY)
                             {
                                 break;
@@ -1041,7 +1041,7 @@ namespace Setting
                     else
                     {
                         notifyIconTaskTray.BalloonTipTitle = Resources.MSG_LOW_BAT_INFO;
-                        notifyIconTaskTray.BalloonTipText = text;
+                        notifyIconTaskTray.BalloonTipText = message;
                         notifyIconTaskTray.BalloonTipIcon = ToolTipIcon.Info;
                         notifyIconTaskTray.ShowBalloonTip(30000);
                     }

@@ -122,7 +122,7 @@ namespace Setting.Tests
                 channelIndex = dongle.comboBoxChannelSetting.SelectedIndex;
                 SettingFixture.WhenShown<FirmwareUpdateForm>(update =>
                 {
-                    receiverTitle = SettingFixture.Get<Label>(update, "labelTouchReciever").Text;
+                    receiverTitle = SettingFixture.Get<Label>(update, "labelTouchReceiver").Text;
                     update.Close();
                     dongle.Close();
                 });
