@@ -93,7 +93,7 @@ namespace Setting {
         {
 
             // Ten pairing slots; m_dwPairID must have at least ten entries.
-            uint[] dwPairID = new uint[10];
+            uint[] dwPairID = new uint[Definition.MaxTouchPen];
 
             // ペアリング先削除
             PenIODllAPI.DeletePairing(true, 0);
@@ -107,7 +107,7 @@ namespace Setting {
 
               // Slot i maps to LocalPenSettingList[i] and TouchPenList[i+1]; an ID of 0 marks an
               // empty slot, which is cleared and disabled.
-              for(i=0;i<10;i++)
+              for(i=0;i<Definition.MaxTouchPen;i++)
             {
               Program.DongleData.m_dwPairID[i] = dwPairID[i];
             		if(dwPairID[i]  != 0)

@@ -54,8 +54,8 @@ namespace Setting
         public void Clear()
         {
             // uint.MaxValue (4294967295) lies outside any pen array, marking no pen assigned.
-            PenID = (decimal)uint.MaxValue;    // 初期値は配列外
-            BaseVolt = (decimal)Definition.DefaultBaseVolt;
+            PenID = uint.MaxValue;    // 初期値は配列外
+            BaseVolt = Definition.DefaultBaseVolt;
             // Battery defaults come from application settings, not from the Definition constants.
             RemainingBattery1 = Properties.Settings.Default.DefBat1;
             RemainingBattery2 = Properties.Settings.Default.DefBat2;

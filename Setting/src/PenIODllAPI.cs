@@ -1751,8 +1751,7 @@ namespace Setting
                 TD_REQ_PENID_INF TPen = new TD_REQ_PENID_INF();
                 TPen.ConnectType = 0;
                 TPen.PenID = Program.DongleData.m_dwPairID[PenID - 1];
-                UInt32 ret = _SetSelect(&TPen, bSelect);
-                return ret;
+                return _SetSelect(&TPen, bSelect);
             }
             catch (Exception ex)
             {
@@ -1846,8 +1845,7 @@ namespace Setting
                 TD_REQ_PENID_INF TPen = new TD_REQ_PENID_INF();
                 TPen.ConnectType = 0;
                 TPen.PenID = Program.DongleData.m_dwPairID[PenID - 1];
-                UInt32 ret = _TimerStart(&TPen);
-                return ret;
+                return _TimerStart(&TPen);
             }
             catch (Exception ex)
             {
@@ -2702,8 +2700,7 @@ namespace Setting
                 // Unlike the per-pen wrappers, this passes PenID to the library as given and does
                 // not map it through m_dwPairID. Callers must pass the pen's own ID here, not a
                 // slot number.
-                UInt32 ret = _DeletePairing(Program.DongleData.DongleID, bAll, (UInt32)PenID);
-                return ret;
+                return _DeletePairing(Program.DongleData.DongleID, bAll, (UInt32)PenID);
             }
             catch (Exception ex)
             {
@@ -2721,8 +2718,7 @@ namespace Setting
             {
                 // As in DeletePairing, PenID goes to the library unchanged rather than being
                 // looked up in m_dwPairID.
-                UInt32 ret = _SetPairingMode(Program.DongleData.DongleID, bEnable, PenID);
-                return ret;
+                return _SetPairingMode(Program.DongleData.DongleID, bEnable, PenID);
             }
             catch (Exception ex)
             {
@@ -2781,8 +2777,7 @@ namespace Setting
         {
             try
             {
-                UInt32 ret = _SetKbdWaitTime(WaitTime);
-                return ret;
+                return _SetKbdWaitTime(WaitTime);
             }
             catch (Exception ex)
             {
@@ -2892,8 +2887,7 @@ namespace Setting
         {
             try
             {
-                UInt32 ret = _SetInputMode(input);
-                return ret;
+                return _SetInputMode(input);
             }
             catch (Exception ex)
             {
@@ -2932,8 +2926,7 @@ namespace Setting
         {
             try
             {
-                UInt32 ret = _SetEraserArea();
-                return ret;
+                return _SetEraserArea();
             }
             catch (Exception ex)
             {
@@ -3039,8 +3032,7 @@ namespace Setting
         {
             try
             {
-                UInt32 ret = _FirmUpdateContinue(uiKind);
-                return ret;
+                return _FirmUpdateContinue(uiKind);
             }
             catch (Exception ex)
             {
@@ -3056,8 +3048,7 @@ namespace Setting
         {
             try
             {
-                UInt32 ret = _FirmUpdateEnd(uiKind);
-                return ret;
+                return _FirmUpdateEnd(uiKind);
             }
             catch (Exception ex)
             {
@@ -3073,8 +3064,7 @@ namespace Setting
         {
             try
             {
-                UInt32 ret = _SetDisplayInfo(Num);
-                return ret;
+                return _SetDisplayInfo(Num);
             }
             catch (Exception ex)
             {
@@ -3197,8 +3187,7 @@ namespace Setting
                 // Copies the setting to a local because the address of a ref parameter cannot be
                 // taken without fixed.
                 TD_DISPLAY_SETTING setting = pDisplaySetting;
-                UInt32 ret = _SetMultiDisplaySetting(&setting);
-                return ret;
+                return _SetMultiDisplaySetting(&setting);
             }
             catch (Exception ex)
             {
@@ -3276,8 +3265,7 @@ namespace Setting
         {
             try
             {
-                UInt32 ret = _CancelMultiDisplayIndex();
-                return ret;
+                return _CancelMultiDisplayIndex();
             }
             catch (Exception ex)
             {
@@ -3358,8 +3346,7 @@ namespace Setting
         {
             try
             {
-                UInt32 ret = _TchPenSetSecurityInfo(strPath);
-                return ret;
+                return _TchPenSetSecurityInfo(strPath);
             }
             catch (Exception ex)
             {

@@ -172,9 +172,9 @@ namespace Setting
                 }
 
                 //10を超えて追加できないようにチェックする
-                if (Program.PresetList.Count >= 10)
+                if (Program.PresetList.Count >= Definition.MaxPreset)
                 {
-                    string msg = string.Format(Properties.Resources.ERR_MAX_PRESET, 10);
+                    string msg = string.Format(Properties.Resources.ERR_MAX_PRESET, Definition.MaxPreset);
                     MessageBox.Show(msg, Properties.Resources.TITLE_ERROR, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     textBoxNewPreset.Focus();
                     this.DialogResult = DialogResult.None;

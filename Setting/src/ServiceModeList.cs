@@ -12,7 +12,7 @@ namespace Setting
         public ServiceModeList()
         {
             // IDs start at 1, so the indexer finds nothing for pen ID 0.
-            for(int i=1; i<=10; ++i)
+            for(int i=1; i<=Definition.MaxTouchPen; ++i)
             {
                 List.Add(new ServiceModeData(i));
             }

@@ -123,7 +123,7 @@ namespace Setting
             else
             {
                 Hashtable hashtable = new Hashtable();
-                hashtable.Add("portName", "SHARPTouchPen" + Environment.UserDomainName + Environment.UserName);
+                hashtable.Add("portName", Definition.IpcServerPortName + Environment.UserDomainName + Environment.UserName);
                 string sid = "S-1-5-32-545";
                 string groupName = new SecurityIdentifier(sid).Translate(typeof(NTAccount)).ToString();
                 groupName = groupName.Replace("BUILTIN\\", "");
@@ -132,7 +132,7 @@ namespace Setting
                 ChannelServices.RegisterChannel(chnl, ensureSecurity: Environment.OSVersion.Platform == PlatformID.Win32NT);
                 RemoteMsg = new RemoteMessage();
                 RemoteMsg.eventCall += (option, mode) => (int)Invoke(new RemoteMessageHandler(msg_eventCall), option, mode);
-                RemotingServices.Marshal(RemoteMsg, "message", typeof(RemoteMessage));
+                RemotingServices.Marshal(RemoteMsg, Definition.SendOption, typeof(RemoteMessage));
                 menu = new MainMenuForm();
                 if (PenIODllAPI.IsPanelExist(ref Program.ConnectedPanel) == 1)
                 {
@@ -455,11 +455,11 @@ namespace Setting
             {
                 return;
             }
-            uint[] pairIDs = new uint[10];
+            uint[] pairIDs = new uint[Definition.MaxTouchPen];
             uint ret = PenIODllAPI.GetPairingList(Program.DongleData.DongleID, ref Program.DongleData.m_dwPairNum, pairIDs);
             if (1 != ret)
             {
-                for (int i = 1; i <= 10; i++)
+                for (int i = 1; i <= Definition.MaxTouchPen; i++)
                 {
                     Program.TouchPenList[i].Clear();
                     Program.ServiceModeList[i].Clear();
@@ -470,7 +470,7 @@ namespace Setting
                 LocalPenSettingsHelper.Serialize(Program.LocalSetting);
                 return;
             }
-            for (int j = 0; j < 10; j++)
+            for (int j = 0; j < Definition.MaxTouchPen; j++)
             {
                 Program.DongleData.m_dwPairID[j] = pairIDs[j];
                 if (Program.DongleData.m_dwPairID[j] != 0)
@@ -501,8 +501,8 @@ namespace Setting
         /// </summary>
         public static void SetEraserButtons()
         {
-            byte[] eraserButtons = new byte[10];
-            for (int l = 0; l < 10; l++)
+            byte[] eraserButtons = new byte[Definition.MaxTouchPen];
+            for (int l = 0; l < Definition.MaxTouchPen; l++)
             {
                 PenIODllAPI.SW_CONFIG_ST pSwConfig = default(PenIODllAPI.SW_CONFIG_ST);
                 if (PenIODllAPI.GetPenParam(l + 1, ref pSwConfig) == 1)
@@ -524,12 +524,12 @@ namespace Setting
                     eraserButtons[l] |= 0x10;
                 }
             }
-            PenIODllAPI.SetEraserButton(10, eraserButtons);
+            PenIODllAPI.SetEraserButton(Definition.MaxTouchPen, eraserButtons);
         }
 
         private void UpdatePenStatus()
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < Definition.MaxTouchPen; i++)
             {
                 int penNo = i + 1;
                 ushort pVoltage = 0;
@@ -543,7 +543,7 @@ namespace Setting
                 if (1 == ret)
                 {
                     ServiceModeList.ServiceModeData serviceModeData = Program.ServiceModeList[penNo];
-                    Program.TouchPenList[penNo].BatteryVolt = (decimal)(int)pVoltage / 100m;
+                    Program.TouchPenList[penNo].BatteryVolt = pVoltage / 100m;
                     decimal voltRange = Program.ServiceModeList[penNo].BaseVolt - Program.ServiceModeList[penNo].ThresholdVolt;
                     decimal voltAboveThreshold = Program.TouchPenList[penNo].BatteryVolt - Program.ServiceModeList[penNo].ThresholdVolt;
                     if (voltAboveThreshold < 0m)
@@ -888,7 +888,7 @@ namespace Setting
         {
             bool lowBattery = false;
             string message = "";
-            for (int i = 1; i <= 10; i++)
+            for (int i = 1; i <= Definition.MaxTouchPen; i++)
             {
                 TouchPenList.TouchPenInfo touchPenInfo = Program.TouchPenList[i];
                 ServiceModeList.ServiceModeData serviceModeData = Program.ServiceModeList[i];
@@ -926,9 +926,7 @@ namespace Setting
         {
             try
             {
-                PenIODllAPI.DISP_INFO[] dispInfo = new PenIODllAPI.DISP_INFO[4];
-                int displayNum = 4;
-                uint ret = PenIODllAPI.SetDisplayInfo((uint)displayNum);
+                PenIODllAPI.SetDisplayInfo(PenIODllAPI.MaxDisplayNum);
             }
             catch
             {
@@ -967,11 +965,11 @@ namespace Setting
             try
             {
                 TimeSpan timeSpan = DateTime.Now - ShowLowBatteryTime;
-                if (timeSpan.TotalSeconds >= (double)Settings.Default.BatteryInterval2 && timeSpan.TotalSeconds <= (double)(Settings.Default.BatteryInterval2 + allowance))
+                if (timeSpan.TotalSeconds >= Settings.Default.BatteryInterval2 && timeSpan.TotalSeconds <= Settings.Default.BatteryInterval2 + allowance)
                 {
                     return true;
                 }
-                if (!(timeSpan.TotalSeconds > (double)(Settings.Default.BatteryInterval2 + allowance)))
+                if (!(timeSpan.TotalSeconds > Settings.Default.BatteryInterval2 + allowance))
                 {
                     return false;
                 }
@@ -991,7 +989,7 @@ namespace Setting
             string penNumbers = string.Empty;
             try
             {
-                for (int i = 1; i <= 10; i++)
+                for (int i = 1; i <= Definition.MaxTouchPen; i++)
                 {
                     if (CheckLowBattery(i))
                     {

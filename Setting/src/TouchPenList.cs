@@ -15,7 +15,7 @@ namespace Setting
         /// </summary>
         public TouchPenList()
         {
-            for (int penId = 1; penId <= 10; penId++)
+            for (int penId = 1; penId <= Definition.MaxTouchPen; penId++)
             {
                 List.Add(new TouchPenInfo(penId));
             }
