@@ -5,7 +5,7 @@ using System.Windows.Controls;
 namespace TPPenUT
 {
     /// <summary>
-    /// PenSWButton.xaml の相互作用ロジック
+    /// PenSwButton.xaml の相互作用ロジック
     /// </summary>
     public partial class PenSwButton : UserControl
     {
