@@ -240,6 +240,9 @@ namespace Setting.Tests
         {
             VersionInfoForm form = new VersionInfoForm();
             form.Show();
+            string app = SettingFixture.Get<Label>(form, "labelAppVersion").Text;
+            Assert.Contains("1.0.0", app);
+            Assert.DoesNotContain("+", app);
             string pens = SettingFixture.Get<Label>(form, "labelPenVersion").Text;
             foreach (TouchPenList.TouchPenInfo pen in Program.TouchPenList.EnableItems())
             {
